@@ -3,7 +3,6 @@ using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Grpc.Core;
 using UnityEngine;
-using UM = UserMetrics;
 
 public sealed class APICientSingleton
 {

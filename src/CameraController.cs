@@ -3,7 +3,7 @@ using UnityEngine;
 using NatCorder;
 using NatCorder.Inputs;
 using NatCorder.Clocks;
-using static CalvoNia;
+using CalvoNia;
 
 /// <summary>
 /// Class handling camera logic

@@ -335,7 +335,7 @@ public class ExercisesHandler
 
         APICientSingleton.Instance.FindRecommendedExercises(
             req: new FindRecommendedExercisesRequest { },
-            callback: (r) =>
+            completed: (r) =>
             {
                 // At most one annotation id is requested, the one for the exercise chosen by
                 // NextExercise.
@@ -392,7 +392,7 @@ public class ExercisesHandler
                     (e) => { PrivariaLogger.Log(e); });
 
             },
-            callback_error: (e) =>
+            failure: (e) =>
             {
                 PrivariaLogger.Log("Got Error: " + e.ToString());
                 // On failure callers receive the previous active exercises, which may be null.

@@ -1733,9 +1733,9 @@ public class GameController : MonoBehaviour {
             if(hit) scoreController.pullOffs.score += 1;
             else scoreController.pullOffs.total += 1;
             break;
-            case Privaria.Annotation.V1.SlurActionType.None:
+            case Privaria.Annotation.V1.SlurActionType.Unspecified:
                 // pull off and hammer on based on frets on the same string
-                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Undefined && prevFretIntString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
+                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified && prevFretIntString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
                     if(prevFretIntString[note.annotationNote.Technical.StringNumber] < note.annotationNote.Technical.Fret) {
                         if(hit) scoreController.hammerOns.score += 1;
                         else scoreController.hammerOns.total += 1;
@@ -2195,10 +2195,10 @@ public class GameController : MonoBehaviour {
             // Debug: the x key plays the whole current chord group. When the group is empty, it
             // plays just the current note.
             if(min == nextMax) {
-                notes[min].OnPlayed();
+                notes[min].OnPlayed(0);
             } else {
                 for(int i = min; i < nextMax; i++) {
-                    notes[i].OnPlayed();
+                    notes[i].OnPlayed(0);
                 }
             }
         }

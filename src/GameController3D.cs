@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using VisualNovelEngine;
 
 public class GameController3D : MonoBehaviour
 {

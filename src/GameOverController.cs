@@ -128,7 +128,7 @@ public class GameOverController : MonoBehaviour {
         // The replay event is logged only when the annotation has an id, but the scene reloads
         // either way.
         if (!string.IsNullOrEmpty(GameInfo.selectedSong.selectedAnnotation.Id)) {
-            PrivariaFirebase.LogEvent("gameover_replay_game", new string[] { "annotation_id", GameInfo.selectedSong.selectedAnnotation.Id });
+            PrivariaFirebase.LogEvent("gameover_replay_game", "annotation_id", GameInfo.selectedSong.selectedAnnotation.Id);
         }
         PrivariaSceneManager.LoadScene(PrivariaScene.Game);
     }

@@ -2,6 +2,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void LocalizedTextChanged();
+
 /// <summary>
 /// Replaces the TextMeshPro text once at Start with the translation for key, then applies case and
 /// suffix.

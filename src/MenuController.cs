@@ -73,7 +73,7 @@ public class MenuController : MonoBehaviour
 
         Privaria.Gateway.V1.Song goalSong = null;
         // Clear stored song info, if one was set from the songs list scene
-        SongsListInfo.lastSelectedSong = goalSong;
+        SongsListInfo.lastSelectedSong = null;
         LayoutButtons();
 
         // Touching the instance forces the API client singleton to be created before the goal song

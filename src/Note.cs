@@ -368,12 +368,12 @@ public class Note : MonoBehaviour
 
 	public Privaria.Annotation.V1.SlurActionType SlurActionType()
 	{
-		if (annotationNote.Technical.Slur != null && annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.None)
+		if (annotationNote.Technical.Slur != null && annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified)
 		{
 			return annotationNote.Technical.SlurActionType;
 		}
 		else
-			return Privaria.Annotation.V1.SlurActionType.None;
+			return Privaria.Annotation.V1.SlurActionType.Unspecified;
 	}
 
 	public bool IsSlide()
@@ -479,7 +479,7 @@ public class Note : MonoBehaviour
 			bool hasLatinString = true;
 			// With an Empty stroke direction, the marker shows the right-hand finger at a height
 			// set per finger letter.
-			if (annotationNote.Technical.StrokeDirection == Privaria.Annotation.V1.StrokeDirection.Empty)
+			if (annotationNote.Technical.StrokeDirection == Privaria.Annotation.V1.StrokeDirection.Unspecified)
 			{
 				lhFingerText.text = "";
 				strokeDirection.SetActive(true);
@@ -1148,7 +1148,7 @@ public class Note : MonoBehaviour
 
 		if (playLine == null || PauseMenu.GameIsPaused) return;
 
-		if (GameInfo.gameMode == Privaria.Techne.V1.GameMode.Game)
+		if (GameInfo.gameMode == GameMode.Normal)
 		{
 			// autoPlay hits the note once it is within 0.02 s of the line.
 			if (autoPlay && timeLeft < 0.02f && !seen && !hasPlayed)

@@ -271,7 +271,7 @@ public class SongsListController : MonoBehaviour
 
     void LoadExercises()
     {
-        ExercisesHandlerSingleton.Instance.PlayNextExercise();
+        ExercisesHandlerSingleton.Instance.PlayNextExercise(null, null, false);
     }
 
     public void UpdateListFromCurrentFilterInfo ()

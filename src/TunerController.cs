@@ -5,6 +5,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void TunerBackButtonPressed();
+
 public class TunerController : MonoBehaviour {
     [SerializeField]
     private Camera sceneCamera;

@@ -22,10 +22,9 @@ public class TutorialInfo {
     public static bool hasSelectedSkillLevel = false;
 
     /// <summary>
-    /// Read once when the class is first used; later writes through SetHasShownTutorial do not
-    /// update this field.
+    /// Read from the prefs on each use, so writes through SetHasShownTutorial are seen at once.
     /// </summary>
-    public static bool hasShownTutorial = PrivariaPlayerPrefs.HasShownTutorial();
+    public static bool hasShownTutorial => PrivariaPlayerPrefs.HasShownTutorial();
 
     public static APIClient.SongAnnotation[] songAnnotations;
     public static APIClient.SongAnnotation selectedSongAnnotation;

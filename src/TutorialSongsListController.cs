@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Privaria.Projects;
 using Privaria.Gateway.V1;
 
 using static TutorialInfo;

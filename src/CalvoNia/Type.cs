@@ -4,7 +4,7 @@ using System;
 
 using Privaria.PrivariaTypes.V1;
 
-using static Logger;
+using static PrivariaLogger;
 
 namespace CalvoNia
 {

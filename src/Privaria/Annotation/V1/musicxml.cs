@@ -10,10 +10,10 @@ namespace Privaria.Annotation.V1 {
 #region Enums
 /// <summary>
 /// Protobuf enums: the numbers are what goes on the wire, so renumbering or reusing one breaks
-/// existing messages; None = 0 is the default when a field is unset.
+/// existing messages; Unspecified = 0 is the default when a field is unset.
 /// </summary>
 public enum MuteType {
-  [pbr::OriginalName("MUTE_TYPE_NONE")] None = 0,
+  [pbr::OriginalName("MUTE_TYPE_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("MUTE_TYPE_PALM")] Palm = 1,
   [pbr::OriginalName("MUTE_TYPE_LIFT")] Lift = 2,
   [pbr::OriginalName("MUTE_TYPE_PLAY")] Play = 3,
@@ -24,7 +24,7 @@ public enum MuteType {
 /// 8 is 1/128.
 /// </summary>
 public enum NoteDurationType {
-  [pbr::OriginalName("NOTE_DURATION_TYPE_NONE")] None = 0,
+  [pbr::OriginalName("NOTE_DURATION_TYPE_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("NOTE_DURATION_TYPE_WHOLE")] Whole = 1,
   [pbr::OriginalName("NOTE_DURATION_TYPE_HALF")] Half = 2,
   [pbr::OriginalName("NOTE_DURATION_TYPE_QUARTER")] Quarter = 3,
@@ -40,14 +40,14 @@ public enum NoteDurationType {
 }
 
 public enum PitchShiftType {
-  [pbr::OriginalName("PITCH_SHIFT_TYPE_NONE")] None = 0,
+  [pbr::OriginalName("PITCH_SHIFT_TYPE_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("PITCH_SHIFT_TYPE_VIBRATO")] Vibrato = 1,
   [pbr::OriginalName("PITCH_SHIFT_TYPE_BEND")] Bend = 2,
   [pbr::OriginalName("PITCH_SHIFT_TYPE_TREMOLO_BAR")] TremoloBar = 3,
 }
 
 public enum SlurActionType {
-  [pbr::OriginalName("SLUR_ACTION_TYPE_NONE")] None = 0,
+  [pbr::OriginalName("SLUR_ACTION_TYPE_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("SLUR_ACTION_TYPE_HAMMER")] Hammer = 1,
   [pbr::OriginalName("SLUR_ACTION_TYPE_PULL")] Pull = 2,
 }
@@ -56,14 +56,14 @@ public enum SlurActionType {
 /// Start, Middle and End mark a note's place inside one slur span.
 /// </summary>
 public enum SlurType {
-  [pbr::OriginalName("SLUR_TYPE_NONE")] None = 0,
+  [pbr::OriginalName("SLUR_TYPE_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("SLUR_TYPE_START")] Start = 1,
   [pbr::OriginalName("SLUR_TYPE_MIDDLE")] Middle = 2,
   [pbr::OriginalName("SLUR_TYPE_END")] End = 3,
 }
 
 public enum StrokeDirection {
-  [pbr::OriginalName("STROKE_DIRECTION_NONE")] None = 0,
+  [pbr::OriginalName("STROKE_DIRECTION_UNSPECIFIED")] Unspecified = 0,
   [pbr::OriginalName("STROKE_DIRECTION_DOWN")] Down = 1,
   [pbr::OriginalName("STROKE_DIRECTION_UP")] Up = 2,
 }
