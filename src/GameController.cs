@@ -264,9 +264,9 @@ public class GameController : MonoBehaviour {
     void SetupScale() {
         if(GameInfo.isPracticeMode == true) {
             // Do not scale if the game was not started from practice mode
-            gameSpeedPercentage = ExercisesHandlerSingleton.Instance.currentExercise.exercise.Tempo;
+            gameSpeedPercentage = GameInfo.gameMode == GameMode.Normal ? ExercisesHandlerSingleton.Instance.currentTempo : ExercisesHandlerSingleton.Instance.currentExercise.exercise.Tempo;
             // Adjust scale, because currentNoteSpeed often has this reduced again
-            scale = scale / (ExercisesHandlerSingleton.Instance.currentExercise.exercise.Tempo / 100.0f);
+            scale = scale / (gameSpeedPercentage / 100.0f);
         }
     }
 
@@ -1410,7 +1410,8 @@ public class GameController : MonoBehaviour {
 
         scoreController.LogValues();
 
-        PostScoreIfNeeded();
+        // A looping run is posted by RestartGame.
+        if(loopGame == false) PostScoreIfNeeded();
 
         SetGameOverInfo();
         
@@ -1936,7 +1937,6 @@ public class GameController : MonoBehaviour {
         // If all notes are done and allotted delay after last note has passed, call GameOver
         if(GameInfo.isPracticeMode) {
             // Practice mode waits endDelay of game time (scaled by speed) after the last note.
-            // Other modes measure the same delay against elapsedSeconds.
             if(gameIsOver && refTime + endDelay*(gameSpeedPercentage/100.0f) < gameTime && !hasCalledGameOver) {
                 hasCalledGameOver = true;
 
@@ -1958,14 +1958,14 @@ public class GameController : MonoBehaviour {
                     annotationResult.AnnotationRange = songRange;
                     ExercisesHandlerSingleton.Instance.FinishedExercise(ExercisesHandlerSingleton.Instance.currentExercise, annotationResult);
 
-                    // A score under 89 moves the tempo by -3. Otherwise it is -3 when maxScore is
-                    // above 3 and -1 when it is not. The new tempo is applied straight away.
+                    // A score under 89 moves the tempo by -3. Otherwise it is +3 when maxScore is
+                    // above 3 and +1 when it is not. The new tempo is applied straight away.
                     if(score < 89) {
                         ExercisesHandlerSingleton.Instance.addToTempo(-3);
                     } else if(maxScore > 3) {
-                        ExercisesHandlerSingleton.Instance.addToTempo(-3);
+                        ExercisesHandlerSingleton.Instance.addToTempo(3);
                     } else {
-                        ExercisesHandlerSingleton.Instance.addToTempo(-1);
+                        ExercisesHandlerSingleton.Instance.addToTempo(1);
                     }
                     AdjustGameSpeed(ExercisesHandlerSingleton.Instance.currentTempo);
                 }
@@ -1982,13 +1982,13 @@ public class GameController : MonoBehaviour {
                     }
 
                     GameOver();
-                    ExercisesHandlerSingleton.Instance.iterations++;
                 } else {
+                    ExercisesHandlerSingleton.Instance.iterations++;
                     ReloadGame();
                 }
             }
         }else { //Should only care about gameIsOver if A) inspector bird has crossed the end OR B) it's not a practice game
-            if (gameIsOver && refTime + endDelay*(gameSpeedPercentage/100.0f) < elapsedSeconds && !hasCalledGameOver) {
+            if (gameIsOver && refTime + endDelay*(gameSpeedPercentage/100.0f) < gameTime && !hasCalledGameOver) {
                 _canPause = false;
                 hasCalledGameOver = true;
                 GameOver();

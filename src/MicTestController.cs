@@ -78,7 +78,7 @@ public class MicTestController : MonoBehaviour, IHandler
         s += "\n";
 
         float[] data = new float[bufferSize];
-        DetectionAlgorithm algo = new DetectionAlgorithm(sampleRate, cents);
+        DetectionAlgorithm algo = new DetectionAlgorithm(mic.frequency, cents);
         algo.RegisterHandler(this);
 
         while (Microphone.IsRecording(null))

@@ -32,8 +32,8 @@ public class VideoDownloaderView : MonoBehaviour {
 
     void OnDestroy () {
         // A recording the player never decided on is saved on teardown, so leaving the scene keeps
-        // it. A deleted video still has a path here and reaches SaveVideo.
-        if (!hasSavedVideo && !string.IsNullOrEmpty(path)) { // view destroyed before user could decided to save. Save it ourselves
+        // it.
+        if (!hasSavedVideo && !hasDeletedVideo && !string.IsNullOrEmpty(path)) { // view destroyed before user could decided to save. Save it ourselves
             PrivariaLogger.Log("DownloaderView OnDestroy called. Saving video...");
             GameVideoHandler.SaveVideo(path);
         }

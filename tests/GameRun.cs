@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,6 +20,10 @@ public static class GameRun
         if (!keepData || DataDir == null)
         {
             DataDir = Path.Combine(Path.GetTempPath(), "guitargame-tests", Guid.NewGuid().ToString("N"));
+            // A first run starts as a new process would: no game mode or note scores left in memory.
+            GameInfo.gameMode = GameMode.Normal;
+            GameInfo.isPracticeMode = false;
+            ((System.Collections.IDictionary)typeof(APIClient).GetField("annotationNoteScores", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(APICientSingleton.Instance)).Clear();
         }
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("MIC_WAV", micWav);

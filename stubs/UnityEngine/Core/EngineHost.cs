@@ -71,6 +71,9 @@ namespace UnityEngine
             finally { s_Authoring--; Engine.buildingScene = prev; }
         }
 
+        // Serialized fields the scene or prefab file leaves None, so the scene-file fill gives them nothing.
+        public static void LeaveEmpty(Component component, params string[] fields) => FieldFiller.LeaveEmpty(component, fields);
+
         internal static AsyncOperation QueueLoad(string name, LoadSceneMode mode)
         {
             int index = s_Scenes.FindIndex(s => s.name == name);

@@ -163,6 +163,11 @@ namespace UnityEngine
     internal static class FieldFiller
     {
         const int MaxDepth = 3;
+        // Fields a scene or prefab file leaves None (EngineHost.LeaveEmpty): the fill passes them by.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>> s_Empty =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>>();
+
+        internal static void LeaveEmpty(object target, string[] fields) => s_Empty.GetOrCreateValue(target).UnionWith(fields);
 
         internal static void FillScene(SceneData scene, int first)
         {
@@ -180,8 +185,10 @@ namespace UnityEngine
         // used: what the owner's other fields already got, so two fields of one type get two objects.
         static void FillFields(object target, Component owner, bool asset, int depth, HashSet<Object> used)
         {
+            s_Empty.TryGetValue(target, out var empty);
             foreach (var f in Serialization.Fields(target.GetType(), Serialization.Mode.Fill))
             {
+                if (empty != null && empty.Contains(f.Name)) continue;
                 var v = f.GetValue(target);
                 var nv = FillValue(f.FieldType, v, f.Name, owner, asset, depth, used);
                 if (nv is Object o) used.Add(o);
