@@ -12,7 +12,7 @@ namespace Host
     /// Starts the game at the scene named on the command line (Startup when none), then runs the
     /// frame loop paced to the wall clock until the game quits. The console says which scenes are
     /// open; a line typed there taps the button of that name (a person's touch), "buttons" lists
-    /// the buttons on screen.
+    /// the buttons on screen and "texts" the texts.
     /// </summary>
     public static class Program
     {
@@ -48,6 +48,12 @@ namespace Host
         static void Tap(string name)
         {
             var buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(button => button.interactable).ToArray();
+            if (name == "texts")
+            {
+                var texts = UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(text => !string.IsNullOrEmpty(text.text));
+                Console.WriteLine("[texts: " + string.Join(" | ", texts.Select(text => text.name + ": " + text.text.Replace("\n", " "))) + "]");
+                return;
+            }
             if (name == "buttons")
             {
                 Console.WriteLine("[buttons: " + string.Join(", ", buttons.Select(button => button.name)) + "]");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input (headless: no keys, no touches), Screen (a 1080x1920 portrait phone) and
+// Stand-in for UnityEngine's Input (headless: no keys, no touches), Screen (a 1920x1080 landscape phone) and
 // Handheld.
 using System;
 
@@ -38,8 +38,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1080;
-        public static int height => 1920;
+        public static int width => 1920;
+        public static int height => 1080;
         public static float dpi => 440f;
         public static Rect safeArea => new Rect(0, 0, width, height);
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
