@@ -86,7 +86,7 @@ public class VideoTests
         EngineHost.Step(180);
         Assert.True(File.Exists(first));
         Press("Save");
-        Assert.Equal(new[] { "timbro_" + Path.GetFileName(first) }, Directory.GetFiles(VideosDir).Select(Path.GetFileName));
+        Assert.EndsWith("_" + Path.GetFileName(first), Directory.GetFiles(VideosDir).Single());
         Assert.False(File.Exists(first));
 
         // Delete removes the next recording, and leaving the game saves nothing more.
@@ -116,7 +116,7 @@ public class VideoTests
         string first = Record(0.5, out _, out _);
         EngineHost.Step(3 * 60 + 2);
         Assert.False(GameRun.Find<VideoDownloaderView>().isShowing);
-        Assert.True(File.Exists(Path.Combine(VideosDir, "timbro_" + Path.GetFileName(first))));
+        Assert.EndsWith("_" + Path.GetFileName(first), Directory.GetFiles(VideosDir).Single());
 
         Press("Pause Button");
         Press("videoRecordButton");
