@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,8 +13,8 @@ namespace Host
     /// <summary>
     /// Starts the game at the scene named on the command line (Startup when none), then runs the
     /// frame loop paced to the wall clock until the game quits. The console says which scenes are
-    /// open; a line typed there taps the button of that name (a person's touch), "buttons" lists
-    /// the buttons on screen and "texts" the texts.
+    /// open; a line typed there stands for a person's touch (see Tap), "buttons" lists the buttons,
+    /// sliders and toggles on screen and "texts" the texts.
     /// </summary>
     public static class Program
     {
@@ -45,27 +47,41 @@ namespace Host
             }
         }
 
-        static void Tap(string name)
+        // "NAME" taps a button or flips a toggle, "NAME = VALUE" sets a slider as a drag would, and "NAME #N" picks the
+        // N-th of several of one name, in the order "buttons" lists them.
+        static void Tap(string line)
         {
-            var buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(button => button.interactable).ToArray();
-            if (name == "texts")
+            if (line == "texts")
             {
                 var texts = UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().Where(text => !string.IsNullOrEmpty(text.text));
                 Console.WriteLine("[texts: " + string.Join(" | ", texts.Select(text => text.name + ": " + text.text.Replace("\n", " "))) + "]");
                 return;
             }
-            if (name == "buttons")
+            // What a touch can reach: enabled and interactable, on an active object.
+            var controls = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(control => control.isActiveAndEnabled && control.interactable).ToArray();
+            if (line == "buttons")
             {
-                Console.WriteLine("[buttons: " + string.Join(", ", buttons.Select(button => button.name)) + "]");
+                Console.WriteLine("[buttons: " + string.Join(", ", controls.Select(control =>
+                {
+                    var sameName = controls.Where(other => other.name == control.name).ToList();
+                    string number = sameName.Count > 1 ? " #" + (sameName.IndexOf(control) + 1) : "";
+                    string state = control is Slider slider ? " = " + slider.value : control is Toggle toggle ? (toggle.isOn ? " (on)" : " (off)") : "";
+                    return control.name + number + state;
+                })) + "]");
                 return;
             }
-            Button tapped = buttons.FirstOrDefault(button => button.name == name);
-            if (tapped == null)
-            {
-                Console.WriteLine($"[no button '{name}' on screen]");
-                return;
-            }
-            tapped.onClick.Invoke();
+            var match = Regex.Match(line, @"^(.+?)(?: #(\d+))?(?: = (\S+))?$");
+            string name = match.Groups[1].Value;
+            int index = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) - 1 : 0;
+            var tapped = controls.Where(control => control.name == name).Skip(index).FirstOrDefault();
+            if (tapped is Slider target && match.Groups[3].Success && float.TryParse(match.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+                target.value = value;
+            else if (tapped is Toggle flipped && !match.Groups[3].Success)
+                flipped.isOn = !flipped.isOn;
+            else if (tapped is Button button && !match.Groups[3].Success)
+                button.onClick.Invoke();
+            else
+                Console.WriteLine($"[no button '{line}' on screen]");
         }
     }
 }

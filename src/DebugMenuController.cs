@@ -58,9 +58,9 @@ public class DebugMenuController : MonoBehaviour
         yield return NotificationsManager.Instance.AskForNotificationsPermissionIfNeeded();
         if (NotificationsManager.Instance.hasNotificationsPermission)
         {
-            NotificationsManager.Instance.ScheduleTutorialNotification();
-            // The flag is set to false after scheduling, leaving the scheduled-state flag unset.
+            // The flag is cleared first, as the manager schedules only while it is unset.
             PrivariaPlayerPrefs.SetHasScheduledTutorialNotification(false);
+            NotificationsManager.Instance.ScheduleTutorialNotification();
             descriptionText.text = "Tutorial Notification has been scheduled";
             donePopup.Show();
         }
@@ -81,8 +81,8 @@ public class DebugMenuController : MonoBehaviour
         yield return NotificationsManager.Instance.AskForNotificationsPermissionIfNeeded();
         if (NotificationsManager.Instance.hasNotificationsPermission)
         {
-            NotificationsManager.Instance.ScheduleIdleNotification();
             PrivariaPlayerPrefs.SetHasScheduledIdleNotification(false);
+            NotificationsManager.Instance.ScheduleIdleNotification();
             descriptionText.text = "Idle Notification has been scheduled";
             donePopup.Show();
         }

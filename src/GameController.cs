@@ -1422,7 +1422,7 @@ public class GameController : MonoBehaviour {
             if(GameInfo.gameMode == GameMode.NoteInspector) {
                 
                 if(GameInfo.gameMode == GameMode.NoteInspector) {
-                    float lastTime = 0;
+                    float lastTime = -1; // no note yet: the first note's expected time can be 0
                     float lastPlayTime = 0;
                     var minRatio = 1.0f;
                     // Estimates a tempo the player can manage. For each gap of at least 0.1 s
@@ -1436,7 +1436,7 @@ public class GameController : MonoBehaviour {
                         // The first note and near-simultaneous notes only update the reference
                         // times. This reads notePlayTimes directly, so the note must have been
                         // played.
-                        if(lastTime == 0 || expectedDiff < 0.1) {
+                        if(lastTime < 0 || expectedDiff < 0.1) {
                             PrivariaLogger.Log(lastTime + " " + expectedDiff + " " + tuple.Item1 + " " + tuple.Item2);
                             lastTime = tuple.Item2;
                             lastPlayTime = notePlayTimes[tuple.Item1];

@@ -232,6 +232,7 @@ public class GameTests : IDisposable
         Assert.Equal((reported + 1, 97, 1), (finished.Count, handler.currentTempo, handler.iterations));
         Assert.Equal(97, Private<int>(game, "gameSpeedPercentage"));
         Assert.Equal("97%", Label("sliderText", true));
+        Assert.False(UnityEngine.Object.FindObjectsOfType<Button>(true).Single(b => b.name == "resetButton").interactable);
 
         // After five retries the next exercise is asked for.
         handler.iterations = 5;
@@ -268,12 +269,13 @@ public class GameTests : IDisposable
         Assert.Equal(GameMode.NoteInspector, GameInfo.gameMode);
         int reported = Private<List<ExerciseInfo>>(handler, "previousExercises").Count;
 
-        // Each note is played 0.3 s after the game stops at it: the estimate is gap / (gap + 0.3).
+        // Each note is played some time after the game stops at it (the second 0.4 s, the others 0.2 s): the
+        // estimate is the smallest gap / (gap + delay), here the first gap's.
         var notes = UnityEngine.Object.FindObjectsOfType<Note>(true).OrderBy(n => n.startPos).ToArray();
-        double at = 1, delay = 0.3, ratio = 1;
+        double at = 1, ratio = 1;
         var plucks = notes.Select((n, i) =>
         {
-            double gap = i == 0 ? 0 : (n.startPos - notes[i - 1].startPos) / game.currentNoteSpeed;
+            double gap = i == 0 ? 0 : (n.startPos - notes[i - 1].startPos) / game.currentNoteSpeed, delay = i == 1 ? 0.4 : 0.2;
             if (i > 0) { at += gap + delay; ratio = Math.Min(ratio, gap / (gap + delay)); }
             return (Hz(n), at - Latency, 1.0);
         }).ToArray();

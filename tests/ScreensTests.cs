@@ -152,6 +152,9 @@ public class ScreensTests
     public void DebugMenuButtonsDoWhatTheySay()
     {
         StartAt("DebugMenu");
+        // Each tap schedules its reminder, even when the onboarding has already scheduled it once.
+        PrivariaPlayerPrefs.SetHasScheduledTutorialNotification(true);
+        PrivariaPlayerPrefs.SetHasScheduledIdleNotification(true);
         Tap("Schedule Tutorial Notification");
         Tap("Schedule Idle Notification");
         Assert.Equal(new int?[] { TutorialReminder, IdleReminder }, Reminders());

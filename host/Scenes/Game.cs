@@ -198,6 +198,7 @@ namespace Host
                 Set(filter, "normalColor", Color.white);
                 Set(filter, "deselectedColor", Color.gray);
                 Set(filter, "disabledColor", new Color(0.3f, 0.3f, 0.3f));
+                Set(filter, "disabledOnDeselect", field == "resetButton");
                 Child<TextMeshProUGUI>(button, "Label");
                 Set(pause, field, filter);
             }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Video's VideoPlayer: nothing is decoded. Prepare completes on the next frame; playing runs for the
 // content's length in unscaled (simulated) time and then raises loopPointReached. A url's length is read from the file when
-// it is a RIFF/WAVE file (as the recorder stand-in writes), else it is 2 seconds.
+// it is a RIFF/WAVE file (as the recorder stand-in writes), else it is 2 seconds. The console is told when a clip starts and ends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,6 +62,7 @@ namespace UnityEngine.Video
             Prepare();
             if (playing) return;
             playing = true;
+            if (position == 0) Debug.Log($"[video: start {ClipName}]");
             startedAt = Time.unscaledTime - position;
         }
 
@@ -84,9 +85,11 @@ namespace UnityEngine.Video
         {
             if (!playing || Time.unscaledTime - startedAt < length) return;
             if (isLooping) startedAt = Time.unscaledTime;
-            else { playing = false; position = 0; }
+            else { playing = false; position = 0; Debug.Log($"[video: end {ClipName}]"); }
             loopPointReached?.Invoke(this);
         }
+
+        string ClipName => source == VideoSource.Url ? Path.GetFileName(url) : clip?.name;
 
         static double UrlLength(string url)
         {
