@@ -232,7 +232,7 @@ public class GameTests : IDisposable
         Assert.Equal((reported + 1, 97, 1), (finished.Count, handler.currentTempo, handler.iterations));
         Assert.Equal(97, Private<int>(game, "gameSpeedPercentage"));
         Assert.Equal("97%", Label("sliderText", true));
-        Assert.False(UnityEngine.Object.FindObjectsOfType<Button>(true).Single(b => b.name == "resetButton").interactable);
+        Assert.False(ScreensTests.Named("resetButton").GetComponent<Button>().interactable);
 
         // After five retries the next exercise is asked for.
         handler.iterations = 5;
