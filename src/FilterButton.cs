@@ -11,7 +11,8 @@ public class FilterButton : MonoBehaviour
 
     [SerializeField] private bool disabledOnDeselect; // If this properites is true, button is disabled when hitting on Deselect
 
-    private Color beforeDisabledColor;
+    // Saved by SetEnabled(false); null before that, and once SetSelected has painted the button.
+    private Color? beforeDisabledColor;
 
     /// <summary>
     /// Interactable follows selection only when disabledOnDeselect is set. Colours always follow
@@ -19,6 +20,7 @@ public class FilterButton : MonoBehaviour
     /// </summary>
     public void SetSelected(bool selected)
     {
+        beforeDisabledColor = null;
         if (disabledOnDeselect)
         {
             Button component = GetComponent<Button>();
@@ -61,8 +63,12 @@ public class FilterButton : MonoBehaviour
             else if (!button.interactable && enabled)
             {
                 button.interactable = true;
-                GetComponent<Image>().color = beforeDisabledColor;
-                SetForegroundColor(beforeDisabledColor); 
+                // A button made non-interactable some other way keeps the colour it has.
+                if (beforeDisabledColor.HasValue)
+                {
+                    GetComponent<Image>().color = beforeDisabledColor.Value;
+                    SetForegroundColor(beforeDisabledColor.Value);
+                }
             }
         }
     }

@@ -606,10 +606,11 @@ public class Note : MonoBehaviour
 				if (annotationGlissandoNote.Technical.PitchShift.Type == Privaria.Annotation.V1.PitchShiftType.Vibrato)
 				{
 					int pointCount = 0;
-					for (float i = 0; i < noteLengthLocalScale; i += 0.55f)
+					// The zigzag covers the glissando section, which starts where the note ends.
+					for (float i = 0; i < glissandoNoteLengthLocalScale; i += 0.55f)
 					{
 						bendHeight = -bendHeight;
-						points.Add(new Vector3(i, bendHeight, 0));
+						points.Add(new Vector3(noteLengthLocalScale + i, bendHeight, 0));
 						pointCount++;
 						if (bendHeight == 0)
 							bendHeight = 0.25f;
@@ -1034,6 +1035,7 @@ public class Note : MonoBehaviour
 				}
 			}
 			spriteWidths[3] += movement;
+			movement = 0;
 			if (spriteWidths[3] < 0)
 			{
 				movement = spriteWidths[3];

@@ -22,6 +22,9 @@ public class NotificationsManager : MonoBehaviour
     // notification id's to help us discern when a notification is opened
     int TutorialNotificationId = 121212;
     int IdleNotificationId = 131313;
+    // Android hands back the intent that opened the app on every later check as well, so the id
+    // of the opening last logged is kept to log each opening once.
+    int loggedOpenedNotificationId = -1;
 
     public bool hasNotificationsPermission
     {
@@ -244,6 +247,12 @@ public class NotificationsManager : MonoBehaviour
                 return;
             }
         }
+
+        if (id == loggedOpenedNotificationId)
+        {
+            return;
+        }
+        loggedOpenedNotificationId = id;
 
         if (id == TutorialNotificationId)
         {

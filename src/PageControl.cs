@@ -39,7 +39,7 @@ public class PageControl : MonoBehaviour
 
     /// <summary>
     /// An empty page list is a no-op. Too-large indexes clamp to the last page, so 7 with 5 pages
-    /// selects index 4.
+    /// selects index 4, and negative ones to the first.
     /// </summary>
     public void SetActivePage (int index)
     {
@@ -51,6 +51,10 @@ public class PageControl : MonoBehaviour
         if (index >= numberOfPages)
         {
             index = numberOfPages - 1;
+        }
+        if (index < 0)
+        {
+            index = 0;
         }
 
         // The previous dot is deselected before the index moves.

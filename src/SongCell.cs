@@ -87,7 +87,7 @@ public class SongCell : MonoBehaviour
         showAnnotations = filterInfo.showAnnotations;
         // Kept so the expand button can reapply the same filter with the expansion flag flipped.
         previousFilterInfo = filterInfo;
-        expandImage.rectTransform.rotation = new Quaternion(0, 0, showAnnotations ? 180 : 0, 0);
+        expandImage.rectTransform.rotation = Quaternion.Euler(0, 0, showAnnotations ? 180 : 0);
 
         List<SongCellAnnotation> availableAnnotations = new List<SongCellAnnotation>();
         // Assumes LayoutWithSongInfo has already filled the annotations array.

@@ -206,8 +206,9 @@ public class SongsFilterPopup : PrivariaPopup
 
         foreach (var indicator in difficultyIndicators)
         {
-            // Indicators are lit from the raw arguments, not the clamped values stored above.
-            var active = indicator.Difficulty >= min && indicator.Difficulty <= max;
+            // Indicators are lit from the clamped values stored above, as the slider and the filter
+            // use.
+            var active = indicator.Difficulty >= minDifficulty && indicator.Difficulty <= maxDifficulty;
             indicator.SetActive(active);
         }
         difficultySlider.SetValue(minDifficulty, maxDifficulty);

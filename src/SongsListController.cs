@@ -111,7 +111,7 @@ public class SongsListController : MonoBehaviour
         songs = SongsListInfo.songs;
 
         SongInfo lastSelectedSong = SongsListInfo.lastSelectedSong;
-        if (lastSelectedSong != null)
+        if (lastSelectedSong != null && songs != null)
         {
             // Swaps the remembered song for the freshly loaded instance with the same id, so the
             // chooser gets current data.
@@ -170,6 +170,11 @@ public class SongsListController : MonoBehaviour
                 }
             }, (Exception e) => {
                 PrivariaLogger.Log("Got Error: " + e);
+                if (this != null)
+                {
+                    listLoadingView.Hide();
+                    errorView.Show(GetSongs);
+                }
             });
         }
     }
@@ -266,6 +271,10 @@ public class SongsListController : MonoBehaviour
             }
         }, (Exception e) => {
             PrivariaLogger.Log("Got Error: " + e);
+            if (this != null)
+            {
+                loadingView.Hide();
+            }
         });
     }
 

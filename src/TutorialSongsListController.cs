@@ -75,6 +75,10 @@ public class TutorialSongsListController : MonoBehaviour
                     (_e) =>
                     {
                         PrivariaLogger.Log("Got Error: " + _e);
+                        if (this != null)
+                        {
+                            listLoadingView.Hide();
+                        }
                     });
     }
 
