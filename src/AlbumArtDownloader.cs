@@ -34,7 +34,7 @@ public class AlbumArtDownloader
             completion.Invoke(true, pictureMap[url]);
         }
         else {
-            var request = UnityWebRequestTexture.GetTexture(url);
+            using var request = UnityWebRequestTexture.GetTexture(url);
 
             yield return request.SendWebRequest();
 

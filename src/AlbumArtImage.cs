@@ -27,6 +27,8 @@ public class AlbumArtImage : MonoBehaviour
     /// </summary>
     public void DownloadImage(string url)
     {
+        // Remembered so a download still pending for an earlier URL does not replace this art.
+        previousUrl = url;
         // Shows the placeholder right away so a reused cell does not keep the previous art while
         // loading.
         image.texture = placeholderTexture;
@@ -55,8 +57,12 @@ public class AlbumArtImage : MonoBehaviour
             // The coroutine runs on this component, so deactivating or destroying it stops the
             // download and the callback never runs.
             StartCoroutine(AlbumArtDownloaderSingleton.Instance.DownloadAlbumArt(
-            filepath, (success, texture) =>
+            url, (success, texture) =>
             {
+                if (url != previousUrl)
+                {
+                    return;
+                }
                 if (success && texture != null)
                 {
                     PrivariaLogger.Log("Texture: " + texture.height);

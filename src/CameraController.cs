@@ -393,7 +393,8 @@ public class CameraController : MonoBehaviour
     private void StopRecording()
     {
         recordClock = null;
-        receivedVideo = false;
+        // A video callback follows only when a recorder was made.
+        receivedVideo = videoRecorder == null;
         if (videoRecorder != null)
         {
             videoRecorder.Dispose();
@@ -419,6 +420,11 @@ public class CameraController : MonoBehaviour
         if (isRecording)
         {
             StopRecording();
+        }
+        // The webcam is kept while recording is still requested, so it is released here.
+        if (webCamTexture != null)
+        {
+            webCamTexture.Stop();
         }
         // Set after stopping, so the video callback that follows takes the save path instead of
         // showing the downloader.

@@ -488,8 +488,7 @@ public class PauseMenu : MonoBehaviour
     {
         moreContainer.SetActive(isShowingMore);
         UpdateMoreText();
-        // Sets raw quaternion components rather than Euler angles.
-        moreIcon.transform.rotation = new Quaternion(0, 0, isShowingMore ? 180 : 0, 0);
+        moreIcon.transform.rotation = Quaternion.Euler(0, 0, isShowingMore ? 180 : 0);
 
         var size = contentViewHeight;
 
@@ -547,6 +546,7 @@ public class PauseMenu : MonoBehaviour
     IEnumerator LoadTuner()
     {
         isShowingTuner = true;
+        hasShownTuner = true;
 
         yield return PrivariaSceneManager.AddSceneAsync(PrivariaScene.Tuner);
         Scene tunerScene = PrivariaSceneManager.GetScene(PrivariaScene.Tuner);

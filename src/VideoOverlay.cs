@@ -75,15 +75,16 @@ public class VideoOverlay : MonoBehaviour
             if (!Directory.Exists(customPath))
                 Directory.CreateDirectory(customPath);
             string videoURL = Path.Combine(customPath, fileName);
-            // Download happens only when no cached file exists; a request error is logged but
-            // whatever bytes arrived are still written and cached.
+            // Download happens only when no cached file exists; a request error is logged and
+            // nothing is written, so the next load downloads again.
             if (!File.Exists(videoURL))
             {
-                UnityWebRequest videoRequest = UnityWebRequest.Get(url);
+                using UnityWebRequest videoRequest = UnityWebRequest.Get(url);
                 yield return videoRequest.SendWebRequest();
                 if (!videoRequest.isDone || videoRequest.error != null)
                 {
                     PrivariaLogger.Log("Request = " + videoRequest.error);
+                    yield break;
                 }
 
                 var videoData = videoRequest.downloadHandler.data;

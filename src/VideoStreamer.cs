@@ -85,8 +85,8 @@ public class VideoStreamer : MonoBehaviour
 
         videoPlayer.Play();
         audioSource.Play();
-        // The handler is added on each first run, so calling SetVideoPath repeatedly stacks extra
-        // subscriptions.
+        // The handler is added on each first run, so it is removed first to keep one subscription.
+        videoPlayer.loopPointReached -= OnVideoFinishedPlaying;
         videoPlayer.loopPointReached += OnVideoFinishedPlaying;
     }
 

@@ -115,11 +115,14 @@ public class GameTests : IDisposable
         var game = OpenGame();
         var camera = Camera.main.transform;
         EngineHost.Step(60);
+        // Cover art not stored with the game is downloaded from the song's address.
+        GameInfo.selectedSong.song.CoverArtHref = new Uri(System.IO.Path.Combine(GameInfo.albumArtPath, "practice.png")).AbsoluteUri;
         Press("Pause Button");
         float x = camera.position.x;
         EngineHost.Step(30);
         Assert.True(PauseMenu.GameIsPaused);
         Assert.Equal(x, camera.position.x);
+        Assert.NotNull(GameRun.Find<PauseMenu>().GetComponentInChildren<AlbumArtImage>().image.texture);
 
         // Resume counts 3, 2, 1 (0.6 s each), then play goes on.
         Press("Resume");

@@ -113,6 +113,15 @@ public class VideoTests
     public void UndecidedRecordingsAreSavedAfterTheCountdownOrWhenTheGameEnds()
     {
         StartGame();
+        // A recording stopped before the camera's first frames leaves nothing and does not hold up the next.
+        Press("Pause Button");
+        Press("More");
+        Press("videoRecordButton");
+        EngineHost.Step(1);
+        Press("videoRecordButton");
+        EngineHost.Step(1);
+        Press("Resume");
+        Assert.True(EngineHost.StepUntil(() => !PauseMenu.GameIsPaused, 300));
         string first = Record(0.5, out _, out _);
         EngineHost.Step(3 * 60 + 2);
         Assert.False(GameRun.Find<VideoDownloaderView>().isShowing);
@@ -122,12 +131,16 @@ public class VideoTests
         Press("videoRecordButton");
         Press("Resume");
         EngineHost.Step(150);
+        var webcam = GameRun.Find<CameraController>().webCamTexture;
         Press("Pause Button");
         Press("Exit");
         GameRun.StepUntilScene("GameOver");
         EngineHost.Step(2);
         Assert.Equal(2, Directory.GetFiles(VideosDir).Length);
         Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*.mp4"));
+        // Recording is still asked for, but the camera is let go with the game.
+        Assert.True(GameInfo.isRecording);
+        Assert.False(webcam.isPlaying);
     }
 
     [Fact]
