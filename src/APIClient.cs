@@ -462,9 +462,13 @@ public class APIClient
                 if (userFingerstyleScore > 0)
                 {
                     // The tempo is the higher of the exercise's stored tempo and its tag's tempo,
-                    // plus 3. Anything below 30 becomes exactly 30. Example: stored 50, tag 62
-                    // gives 65.
+                    // plus 3, capped at 100. Anything below 30 becomes exactly 30. Example: stored
+                    // 50, tag 62 gives 65.
                     exercise.Tempo = exT < 30 ? 30 : exT + 3;
+                    if (exercise.Tempo > 100)
+                    {
+                        exercise.Tempo = 100;
+                    }
                     responseExercise = exercise;
                     break;
                 }
@@ -578,8 +582,8 @@ public class APIClient
                     cmpInt = 0;
                 }
                 // The completed count for the annotation rises only for exercises not yet passed
-                // at 95, so replaying a passed exercise adds nothing.
-                if (userFingerstyleScore < 95)
+                // at 94, so replaying a passed exercise adds nothing.
+                if (userFingerstyleScore < 94)
                 {
                     cmpInt += 1;
                     PlayerPrefs.SetString("a_ce_id:" + req.AnnotationResult.AnnotationId, cmpInt.ToString());
@@ -826,8 +830,8 @@ public class APIClient
         {
             // Every stored score decays before new results apply. The factor is 1 - 0.001 per note
             // in this play, capped at 1% in the scale step, but the threshold test uses a 0.7%
-            // cap. Only values still above 70 after the test factor are decayed.
-            if (entry.Value * (1f - Mathf.Min(0.001f * score.Keys.Count, 0.007f)) > 70f)
+            // cap. Only values still above 0.7 after the test factor are decayed.
+            if (entry.Value * (1f - Mathf.Min(0.001f * score.Keys.Count, 0.007f)) > 0.7f)
             {
                 updatedNoteScores[entry.Key] = entry.Value * (1f - Mathf.Min(0.001f * score.Keys.Count, 0.01f));
             }

@@ -370,11 +370,12 @@ public class ExercisesHandler
                                 annotations[annotationResponse.Annotation.Id] = annotationResponse.Annotation;
                             }
                         }
-                        // On a missing annotation completed is never called, so callers waiting on
-                        // it get no reply.
+                        // On a missing annotation callers receive the previous active exercises, as
+                        // on a failed request.
                         if (annotationRange == null || !annotations.ContainsKey(annotationRange.AnnotationId))
                         {
                             PrivariaLogger.Log("ERR!!! annotation not found.");
+                            completed(activeExercises);
                             return;
                         }
                         Annotation annotation = annotations[exercise.Task.AnnotationRange.AnnotationId];
@@ -389,7 +390,7 @@ public class ExercisesHandler
                         _activeExercises = exercisesList.ToArray();
                         completed(_activeExercises);
                     },
-                    (e) => { PrivariaLogger.Log(e); });
+                    (e) => { PrivariaLogger.Log(e); completed(activeExercises); });
 
             },
             failure: (e) =>
@@ -411,8 +412,8 @@ public class ExercisesHandler
         LoadExercises((ei) =>
         {
             ExerciseInfo ret = null;
-            // Takes the first exercise, or null when the array is empty.
-            foreach (ExerciseInfo exerciseInfo in ei)
+            // Takes the first exercise, or null when the array is empty or missing.
+            foreach (ExerciseInfo exerciseInfo in ei ?? new ExerciseInfo[0])
             {
                 ret = exerciseInfo;
                 break;
@@ -433,11 +434,11 @@ public class ExercisesHandler
         {
             // Index 1 is chosen when there are two or more, otherwise index 0; with one entry at
             // most produced by LoadExercises, index 0 is what is used in practice.
-            if (activeExercises.Length > 1)
+            if (activeExercises != null && activeExercises.Length > 1)
             {
                 currentExercise = activeExercises[1];
             }
-            else if (activeExercises.Length != 0)
+            else if (activeExercises != null && activeExercises.Length != 0)
             {
                 currentExercise = activeExercises[0];
             }

@@ -1619,7 +1619,7 @@ public class GameController : MonoBehaviour {
                 noteInspectorArrow.GetComponent<SpriteRenderer>().color = Color.red;
                 pauseModeFailed = true;
 
-                completedExerciseRange = songRange.Clone();
+                completedExerciseRange = songRange != null ? songRange.Clone() : new Privaria.Gateway.V1.AnnotationRange { AnnotationId = GameInfo.selectedSong.selectedAnnotation.Id };
                 SetAnnotationRangeToFailedPlayEvent(completedExerciseRange, note.id);
 
                 loadNextTime = Time.time + 1;
@@ -2147,7 +2147,7 @@ public class GameController : MonoBehaviour {
         noteInspectorArrow.GetComponent<SpriteRenderer>().color = Color.white;
         pauseModeFailed = false;
 
-        noteExpectedPlayTimes = new List<Tuple<string, float>>();
+        // The notes stay laid out, so their expected times are kept; only the play times start over.
         notePlayTimes = new Dictionary<string, float>();
         correctlyPlayedNotes.Clear();
         audioController.Reset();

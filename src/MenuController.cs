@@ -99,7 +99,7 @@ public class MenuController : MonoBehaviour
             foreach (var song in response.Songs)
             {
                 // Songs without annotations are dropped from the list.
-                if (song.Annotations != null)
+                if (song.Annotations.Count > 0)
                 {
                     SongInfo songToAdd = new SongInfo(song);
                     arr.Add(songToAdd);
@@ -182,12 +182,15 @@ public class MenuController : MonoBehaviour
             // The goal annotation is found by matching its Id to the user's goal annotation ID; if
             // none matches, the title and art are cleared.
             string categoryID = APICientSingleton.Instance.GetUserGoalAnnotationID();
-            foreach (var annotation in goalSong.Annotations)
+            if (goalSong != null)
             {
-                if (annotation.Id.Equals(categoryID))
+                foreach (var annotation in goalSong.Annotations)
                 {
-                    goalAnnotation = annotation;
-                    break;
+                    if (annotation.Id.Equals(categoryID))
+                    {
+                        goalAnnotation = annotation;
+                        break;
+                    }
                 }
             }
 

@@ -202,7 +202,8 @@ public class GameTests : IDisposable
         GameInfo.gameMode = GameMode.Normal;
         GameInfo.noteInspectorPercent = 0;
         GameRun.Start("Training");
-        PrivariaPlayerPrefs.SetGoalAnnotationId(goalAnnotationId);
+        // The goal is set as the songs list sets it, with its song (the pause menu shows its art).
+        ExercisesHandlerSingleton.Instance.SetCurrentGoalSong(goalAnnotationId.Split(".annotation")[0], goalAnnotationId, () => { }, e => throw e);
         if (tipsPassed)
         {
             var tips = Privaria.Gateway.V1.FindRecommendedExercisesResponse.Parser.ParseFrom(
@@ -268,6 +269,9 @@ public class GameTests : IDisposable
         var game = NextGame(null);
         Assert.Equal(GameMode.NoteInspector, GameInfo.gameMode);
         int reported = Private<List<ExerciseInfo>>(handler, "previousExercises").Count;
+        // Restarted from the pause menu before playing: the estimate below still counts every gap.
+        Press("Pause Button");
+        Press("Restart");
 
         // Each note is played some time after the game stops at it (the second 0.4 s, the others 0.2 s): the
         // estimate is the smallest gap / (gap + delay), here the first gap's.
