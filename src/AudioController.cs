@@ -97,8 +97,8 @@ public class AudioController : MonoBehaviour, IHandler
     }
 
     /// <summary>
-    /// Guard so repeated calls start only one recording loop; StartRecording clears the flag when
-    /// recording stops.
+    /// Guard so repeated calls start only one recording loop; the flag is cleared when no recording
+    /// starts (no permission, no microphone) and by StartRecording when recording stops.
     /// </summary>
     public void StartMicrophone() {
         if(isStarted) {
@@ -108,8 +108,10 @@ public class AudioController : MonoBehaviour, IHandler
         PrivariaLogger.Log("start audio ctrl");
         if(PermissionsHandler.HasPermission(CalvoNia.Type.Microphone))
             StartMic();
-        else
+        else {
             PrivariaLogger.Log("Unable to start Microphone: Permission hasn't been granted!");
+            isStarted = false;
+        }
     }
 
     void StartMic()
@@ -143,6 +145,7 @@ public class AudioController : MonoBehaviour, IHandler
         if (Microphone.devices.Length < 1)
         {
             PrivariaLogger.Log("No microphone found!");
+            isStarted = false;
             return;
         }
 

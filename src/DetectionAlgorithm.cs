@@ -65,7 +65,6 @@ public class DetectionAlgorithm
         bool haveNewNote = false;
         for (int i = 0; i < tm.Length; i++)
         {
-            vol += vv[i] + tm[i];
             double z = vv[i] * tm[i];
             // A strike needs a 70% jump over the previous frame's value for that bin and to clear
             // the threshold.

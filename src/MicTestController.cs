@@ -56,6 +56,8 @@ public class MicTestController : MonoBehaviour, IHandler
 
         // Records from the default device into a looping 1000-second clip at 16 kHz.
         mic = Microphone.Start(null, true, 1000, sampleRate);
+        // Without permission or a device no recording starts, and there is nothing to wait for.
+        if (!Microphone.IsRecording(null)) yield break;
         // Busy-waits on the main thread until the first samples arrive, blocking the frame
         // meanwhile.
         while (!(Microphone.GetPosition(null) > 0)) { }

@@ -434,6 +434,7 @@ public class TunerController : MonoBehaviour {
             if (newNoteCount < 10) { 
                 return;
             }
+            this.newNoteCount = 0;
         } else {
             this.newNoteCount = 0;
         }

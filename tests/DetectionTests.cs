@@ -69,5 +69,11 @@ public class DetectionTests
         Assert.Equal(52 * 20, result.positionCount);
         var ys = Enumerable.Range(0, result.positionCount).Select(i => result.GetPosition(i).y).ToList();
         Assert.InRange(ys.IndexOf(ys.Max()), 148, 152);
+
+        // The average trace is three quarters of the spectrum's mean over the 20 bins around each bin.
+        float[] Heights(LineRenderer line) => Enumerable.Range(0, line.positionCount).Select(i => line.GetPosition(i).y - Screen.height * 0.9f).ToArray();
+        var spectrum = Heights(micTest.spectrumLine.GetComponent<LineRenderer>());
+        var average = Heights(micTest.spectrumAverageLine.GetComponent<LineRenderer>());
+        Assert.All(Enumerable.Range(10, spectrum.Length - 20), i => Assert.Equal(0.75 * spectrum.Skip(i - 9).Take(20).Average(), average[i], 0.01));
     }
 }

@@ -362,13 +362,13 @@ namespace PRIVARIA {
             // Five-point centred average done in place. The first two and last three values are
             // left as they are.
             double sum = buffer[0] + buffer[1] + buffer[2] + buffer[3] + buffer[4];
+            double[] original = (double[])buffer.Clone();
             for (int i = 2; i < buffer.Length - 3; i++)
             {
-                // The window still holds original values because buffer[i−2] is removed only after
-                // buffer[i] has been overwritten. In-place writes are safe here because each
-                // written index has already left the sum by the time it is read again.
+                // buffer[i−2] has already been overwritten when it leaves the window, so its
+                // original value is taken from the copy; buffer[i+3] is not yet written.
                 buffer[i] = sum / 5;
-                sum -= buffer[i - 2];
+                sum -= original[i - 2];
                 sum += buffer[i + 3];
             }
         }
@@ -520,11 +520,11 @@ namespace PRIVARIA {
             }
             // Biquad low-pass applied before keeping every 4th sample, to limit aliasing when
             // decimating by 4.
-            float b0 = 0.2929f;    //parameters of low-frequecy filter H
-            float b1 = 0.5858f;
-            float b2 = 0.2929f;
-            float a1 = -0f;
-            float a2 = 0.1716f;
+            float b0 = 0.0976f;    //parameters of low-frequecy filter H
+            float b1 = 0.1953f;
+            float b2 = 0.0976f;
+            float a1 = -0.9428f;
+            float a2 = 0.3333f;
             float x1 = 0, x2 = 0, y1 = 0, y2 = 0;
             for (int i = 0; i < buffer.Length; i++)
             {
@@ -1234,6 +1234,7 @@ namespace PRIVARIA {
                 sum += samples[i];
             }
             // Trailing mean of samples (i−lag, i].
+            sum += samples[lag] - samples[0];
             peakAvgFilter[lag] = sum / lag;
             for (int i = lag + 1; i < samples.Length; i++)
             {
