@@ -103,13 +103,18 @@ public class VideoOverlay : MonoBehaviour
         VideoAudioOutputMode mode = VideoAudioOutputMode.None;
         videoPlayer.audioOutputMode = mode;
         videoPlayer.url = url;
+        bool failed = false;
+        VideoPlayer.ErrorEventHandler onError = (source, message) => failed = true;
+        videoPlayer.errorReceived += onError;
         videoPlayer.Prepare();
 
-        // Playback waits for Prepare to finish; polled once per frame.
-        while (!videoPlayer.isPrepared)
+        // Playback waits for Prepare to finish, polled once per frame, and gives up on an error.
+        while (!videoPlayer.isPrepared && !failed)
         {
             yield return null;
         }
+        videoPlayer.errorReceived -= onError;
+        if (failed) yield break;
 
         videoPlayer.Play();
     }

@@ -14,10 +14,13 @@ namespace UnityEngine.Video
     public class VideoPlayer : Behaviour
     {
         public delegate void EventHandler(VideoPlayer source);
+        public delegate void ErrorEventHandler(VideoPlayer source, string message);
 
         public const double DefaultLength = 2.0;
 
         public event EventHandler loopPointReached;
+        // Nothing is decoded here, so no error is ever reported.
+        public event ErrorEventHandler errorReceived { add { } remove { } }
 
         string _url;
         VideoClip _clip;
