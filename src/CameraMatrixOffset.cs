@@ -17,6 +17,7 @@ public class CameraMatrixOffset : MonoBehaviour
     void LateUpdate()
     {
         Camera cam = Camera.main;
+        if (cam == null) return;
 
         Matrix4x4 m = PerspectiveOffCenter(left, right, bottom, top, cam.nearClipPlane, cam.farClipPlane);
         cam.projectionMatrix = m;

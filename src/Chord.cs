@@ -140,7 +140,7 @@ public class Chord : MonoBehaviour
         scale.x = width - rightLine.transform.localScale.x / 2;
         // Moves the top line's centre by half the change in length, keeping its left end where it
         // was.
-        position.x += (width / 2 - previousXscale / 2) - rightLine.transform.localScale.x / 2;
+        position.x += (width / 2 - previousXscale / 2) - rightLine.transform.localScale.x / 4;
         topLine.transform.localScale = scale;
         topLine.transform.localPosition = position;
 

@@ -140,8 +140,8 @@ public class GameController3D : MonoBehaviour
             gameIsOver = true;
 
             // score counts hits, so this ratio is the fraction of notes hit. Practice mode reloads
-            // the song until more than 95% are hit. Normal mode always ends.
-            if (((float)score / (float)notes.Length) > 0.95 || (!GameInfo.isPracticeMode))
+            // the song until more than 95% are hit. Normal mode, and a song with no notes, always end.
+            if (notes.Length == 0 || ((float)score / (float)notes.Length) > 0.95 || (!GameInfo.isPracticeMode))
             {
                 GameOver();
             }
@@ -155,7 +155,10 @@ public class GameController3D : MonoBehaviour
 
     void createNotes()
     {
-        MusicXML.Song parsedSongData = null;
+        // The selected song's MusicXML file is read from the songs folder by its name.
+        var songDocument = new System.Xml.XmlDocument();
+        songDocument.Load(GameInfo.songsPath + "/" + GameInfo.selectedSong.songName);
+        MusicXML.Song parsedSongData = new MusicXML.Song(songDocument);
 
         List<Note3D> notes = new List<Note3D>();
         List<ChordArea3D> chordAreas = new List<ChordArea3D>();

@@ -58,8 +58,8 @@ public class Note3D : MonoBehaviour
 
         if (autoPlay)
         {
-            // Autoplay hits each note as it reaches the back line.
-            if (TimeFromBackline() < 0.01 && !seen)
+            // Autoplay hits each note not yet played as it reaches the back line.
+            if (TimeFromBackline() < 0.01 && !seen && !hasPlayed)
             {
                 seen = true;
                 hasPlayed = true;

@@ -18,6 +18,7 @@ public class SpriteGradient : MonoBehaviour
     private Color previousRightColor = Color.white;
     private bool previousInverseAngle;
     private float previousAngle;
+    private Material materialCopy;
 
     bool IsCorrectMaterialName
     {
@@ -46,13 +47,13 @@ public class SpriteGradient : MonoBehaviour
 
     private void UpdateMaterial()
     {
-        // A copy of the material is made so that sprites sharing it do not change each other's
-        // colours.
-        Material mat = new Material(material);
+        // A copy of the material is made once, and reused on later calls, so that sprites sharing
+        // it do not change each other's colours.
+        if (materialCopy == null) materialCopy = new Material(material);
         // The colours are crossed: _LeftColor gets rightColor and _RightColor gets leftColor.
-        mat.SetColor("_LeftColor", rightColor);
-        mat.SetColor("_RightColor", leftColor);
-        GetComponent<SpriteRenderer>().material = mat;
+        materialCopy.SetColor("_LeftColor", rightColor);
+        materialCopy.SetColor("_RightColor", leftColor);
+        GetComponent<SpriteRenderer>().material = materialCopy;
     }
 
     /// <summary>

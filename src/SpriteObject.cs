@@ -100,11 +100,16 @@ public class SpriteObject : MonoBehaviour
 
     /// <summary>
     /// Moves only the given fraction of the way toward height; scale 0 leaves it unchanged and
-    /// scale 1 reaches it, so from 2 to 4 with scale 0.5 the height becomes 3.
+    /// scale 1 reaches it, so from 2 to 4 with scale 0.5 the height becomes 3. Without a sprite the
+    /// bounds size is treated as 1.
     /// </summary>
     public void SetHeight(float height, float scale)
     {
         float spriteHeight = GetComponent<SpriteRenderer>().bounds.size.y;
+        if (GetComponent<SpriteRenderer>().sprite == null)
+        {
+            spriteHeight = 1;
+        }
         float deltaHeight = height - spriteHeight;
         float newHeight = spriteHeight + deltaHeight * scale;
         float newScale = newHeight / spriteHeight;

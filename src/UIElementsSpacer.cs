@@ -21,7 +21,7 @@ public class UIElementsSpacer : MonoBehaviour
     /// </summary>
     private void LayoutViews()
     {
-        var spacing = (TotalSizeForCurrentType() - (elementSize * elements.Length)) / (elements.Length - 1);
+        var spacing = (TotalSizeForCurrentType() - (elementSize * elements.Length)) / Mathf.Max(1, elements.Length - 1);
 
         for (var i = 0; i < elements.Length; i++)
         {
