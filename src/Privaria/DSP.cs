@@ -682,20 +682,20 @@ namespace PRIVARIA {
         /// </summary>
         public float[] CalculateMagnitudeSpectrum(float[] buffer, float normalizeFactor, float normalizeThreshold)
         {
-            var noaSpectrum = CalculateMagnitudeSpectrum(buffer);
+            var spectrum = CalculateMagnitudeSpectrum(buffer);
             var amplitude = 0f;
-            for (int i = 0; i < noaSpectrum.Length; i ++)
+            for (int i = 0; i < spectrum.Length; i ++)
             {
-                amplitude += noaSpectrum[i];
+                amplitude += spectrum[i];
             }
             if (amplitude < normalizeThreshold)
                 amplitude = normalizeThreshold;
             float normalizationMul = normalizeFactor / amplitude;
-            for (int i = 0; i < noaSpectrum.Length; i++)
+            for (int i = 0; i < spectrum.Length; i++)
             {
-                noaSpectrum[i] *= normalizationMul;
+                spectrum[i] *= normalizationMul;
             }
-            return noaSpectrum;
+            return spectrum;
         }
 
 
@@ -851,27 +851,27 @@ namespace PRIVARIA {
             List<int> peaks = new List<int>();
             // Groups runs of positive signals. A run closes after more than 5 zeros and its peak
             // is searched in the closed span; a run still open at the end produces no peak.
-            bool sparseInfluence = peakSignals[0] > 0;
-            int sparseStart = 0;
+            bool inRun = peakSignals[0] > 0;
+            int runStart = 0;
             int tolerance = 0;
             for (int i = 0; i < peakSignals.Length; i++)
             {
                 if (peakSignals[i] > 0)
                 {
-                    if (sparseInfluence == false)
+                    if (inRun == false)
                     {
-                        sparseStart = i;
+                        runStart = i;
                     }
-                    sparseInfluence = true;
+                    inRun = true;
                     tolerance = 0;
                 }
-                else if (sparseInfluence == true)
+                else if (inRun == true)
                 {
                     tolerance++;
                     if (tolerance > 5)
                     {
-                        sparseInfluence = false;
-                        peaks.Add(FindPeak(spectrum, sparseStart, i));
+                        inRun = false;
+                        peaks.Add(FindPeak(spectrum, runStart, i));
                     }
                 }
             }
@@ -885,17 +885,17 @@ namespace PRIVARIA {
         /// <param name="spectrum"></param>
         /// <param name="cents"></param>
         /// <returns>Smoothened spectrum</returns>
-        public double[] FilterX(double[] spectrum, double[] avgFIlter, int cents)
+        public double[] FilterX(double[] spectrum, double[] avgFilter, int cents)
         {
             if (filterX == null)
             {
-                filterX = new double[avgFIlter.Length];
+                filterX = new double[avgFilter.Length];
             }
 
             // Indices below 9 are never written, so they stay 0 from allocation.
-            for (int i = 9; i < avgFIlter.Length; i++)
+            for (int i = 9; i < avgFilter.Length; i++)
             {
-                double diff = spectrum[i] - avgFIlter[i];
+                double diff = spectrum[i] - avgFilter[i];
                 if (diff < 0)
                     diff = 0;
                 filterX[i] = diff;
@@ -1156,8 +1156,8 @@ namespace PRIVARIA {
                 return -1;
             }
             maxValue = 0;
-            double part1 = 0;
-            double part2 = 0;
+            double sum = 0;
+            double weightedSum = 0;
             for (int i = maxIndex - 20; i <= maxIndex + 20; i++)
             {
                 if(maxValue < movingAverageFFOT2[i])
@@ -1167,22 +1167,22 @@ namespace PRIVARIA {
                 }
                 if(i < 0 || i >= movingAverageFFOT2.Length)
                 {
-                    part1 = 1;
-                    part2 = 1;
+                    sum = 1;
+                    weightedSum = 1;
                     break;
                 }
-                part1 += movingAverageFFOT2[i];
-                part2 += i * movingAverageFFOT2[i];
+                sum += movingAverageFFOT2[i];
+                weightedSum += i * movingAverageFFOT2[i];
             }
 
             prevIndex = maxIndex;
 
             // Jumps of more than 0.55 step are taken at once; smaller ones are eased by 10% per
             // frame. Dividing by 200 and adding startNote converts steps to a note number.
-            double diff = currentNote - part2 / part1;
+            double diff = currentNote - weightedSum / sum;
             if (System.Math.Abs(diff) > 0.55f)
             {
-                currentNote = part2 / part1;
+                currentNote = weightedSum / sum;
             }
             else
             {
@@ -1206,8 +1206,8 @@ namespace PRIVARIA {
 
         int[] peakSignals;
         double[] peakAvgFilter;
-        double[] peakStdFIlter;
-        double[] peakFIlteredY;
+        double[] peakStdFilter;
+        double[] peakFilteredY;
         /// <summary>
         /// Smoothens a signal by a centred moving average. Returns the smoothened signal.
         /// </summary>
@@ -1220,16 +1220,16 @@ namespace PRIVARIA {
             {
                 peakSignals = new int[samples.Length];
                 peakAvgFilter = new double[samples.Length];
-                peakStdFIlter = new double[samples.Length];
-                peakFIlteredY = new double[samples.Length];
+                peakStdFilter = new double[samples.Length];
+                peakFilteredY = new double[samples.Length];
             }
             
             double sum = 0;
             for (int i = 0; i < lag; i++) // There are only #lag values considered in the algorythm
             {
-                peakFIlteredY[i] = samples[i];
+                peakFilteredY[i] = samples[i];
                 peakAvgFilter[i] = 0;
-                peakStdFIlter[i] = 0;
+                peakStdFilter[i] = 0;
                 peakSignals[i] = 0;
                 sum += samples[i];
             }
