@@ -569,7 +569,7 @@ namespace PRIVARIA {
             }
             for (int i = 0; i < buffer.Length; i++)
             {
-                fftDataSpeed.data[i * 2] = (float)buffer[i] * windowListSpeed[i];
+                fftDataSpeed.data[i * 2] = buffer[i] * windowListSpeed[i];
                 fftDataSpeed.data[i * 2 + 1] = 0;
             }
             fftDataSpeed.FFT();
@@ -597,7 +597,7 @@ namespace PRIVARIA {
             }
             for (int i = 0; i < buffer.Length; i++)
             {
-                fftData.data[i].real = (float)buffer[i] * windowList[i];
+                fftData.data[i].real = buffer[i] * windowList[i];
                 fftData.data[i].imag = 0;
             }
             fftData.FFT();
@@ -610,7 +610,7 @@ namespace PRIVARIA {
             for (int i = 0; i < buffer.Length; i++)
             {
                 float w = 0.5f * (1.0f - (float)Math.Cos(2.0 * Math.PI * ((float)i / (float)(buffer.Length))));
-                data[i] = new Complex((float)buffer[i] * w, 0);
+                data[i] = new Complex(buffer[i] * w, 0);
             }
             FFT(data);
             return data;
