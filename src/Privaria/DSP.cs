@@ -629,8 +629,7 @@ namespace PRIVARIA {
             for (int i = 0; i < buffer.Length / 2; i++)
             {
                 int i2 = i * 2;
-                float value = (float)Math.Sqrt(fft[i2] * fft[i2] + fft[i2 + 1] * fft[i2 + 1]);
-                magnitudeSpectrumSpeed[i] = value;
+                magnitudeSpectrumSpeed[i] = (float)Math.Sqrt(fft[i2] * fft[i2] + fft[i2 + 1] * fft[i2 + 1]);
             }
             return magnitudeSpectrumSpeed;
         }
@@ -648,8 +647,7 @@ namespace PRIVARIA {
             {
                 int i2 = i * 2;
                 // Log of power (not magnitude). A zero bin gives negative infinity.
-                double value = System.Math.Log10(fft[i2] * fft[i2] + fft[i2 + 1] * fft[i2 + 1]);
-                magnitudeLogSpectrumSpeed[i] = value;
+                magnitudeLogSpectrumSpeed[i] = System.Math.Log10(fft[i2] * fft[i2] + fft[i2 + 1] * fft[i2 + 1]);
             }
             return magnitudeLogSpectrumSpeed;
         }
@@ -669,8 +667,7 @@ namespace PRIVARIA {
             }
             for (int i = 0; i < buffer.Length / 2; i++)
             {
-                float value = (float)Math.Sqrt((fft[i].real * fft[i].real) + (fft[i].imag * fft[i].imag));
-                magnitudeSpectrum[i] = value;
+                magnitudeSpectrum[i] = (float)Math.Sqrt((fft[i].real * fft[i].real) + (fft[i].imag * fft[i].imag));
             }
             return magnitudeSpectrum;
         }
@@ -722,8 +719,7 @@ namespace PRIVARIA {
                 {
                     float targetFrequency = (float)CalculateNoteFrequency(i + (float)d / numSteps);
                     float startPos = targetFrequency / sampleFactor;
-                    double numOvertones = targetFrequency * CalculateOvertoneSum(spectrum, startPos, numHopsMin);
-                    calculateNoteSpectrumRet[index] = numOvertones;
+                    calculateNoteSpectrumRet[index] = targetFrequency * CalculateOvertoneSum(spectrum, startPos, numHopsMin);
                     index++;
                 }
             }
@@ -751,8 +747,7 @@ namespace PRIVARIA {
                     double startPos = targetFrequency / sampleFactor;
                     // Dividing by the frequency offsets the way the sorted product grows with
                     // higher candidate notes.
-                    double numOvertones = CalculateLogOvertoneSum(spectrum, startPos, numHopsMin) / targetFrequency;
-                    calculateLogNoteSpectrumRet[index] = numOvertones;
+                    calculateLogNoteSpectrumRet[index] = CalculateLogOvertoneSum(spectrum, startPos, numHopsMin) / targetFrequency;
                     index++;
                 }
             }
@@ -779,8 +774,7 @@ namespace PRIVARIA {
                 {
                     double targetFrequency = CalculateNoteFrequency(i + (double)d / numSteps);
                     double startPos = targetFrequency / sampleFactor;
-                    double numOvertones = CalculateLogOvertoneCount(spectrum, startPos, numHopsMin, 0.5d);
-                    calculateLogNoteSpectrumCountRet[index] = numOvertones;
+                    calculateLogNoteSpectrumCountRet[index] = CalculateLogOvertoneCount(spectrum, startPos, numHopsMin, 0.5d);
                     index++;
                 }
             }
@@ -1120,8 +1114,7 @@ namespace PRIVARIA {
                 {
                     double targetFrequency = CalculateNoteFrequency(i + (double)d / numSteps);
                     double startPos = targetFrequency / sampleFactor;
-                    double numOvertones = CalculateOvertoneSum2(spectrumd, startPos, numHopsMin);
-                    sumsFF[index] = numOvertones;
+                    sumsFF[index] = CalculateOvertoneSum2(spectrumd, startPos, numHopsMin);
                     index++;
                 }
             }

@@ -26,8 +26,7 @@ namespace PRIVARIA
             {
                 var output = nets[i].CalculateOutput(inputs);
                 // Only the first output of each network is used.
-                double d = output[0];
-                outputs[i] = d;
+                outputs[i] = output[0];
             }
             return outputs;
         }
