@@ -755,17 +755,17 @@ public class GameController : MonoBehaviour {
         float lastTempo = -1;
 
         float order = 1;
-        float timeAccumuluator = 0;
+        float timeAccumulator = 0;
         string prevChord = "";
 
         for(var re= 0; re < song.Rehearsals.Count; re++) {
             for(var me= 0; me < song.Rehearsals[re].Measures.Count; me++) {
-                var me2 = song.Rehearsals[re].Measures[me];
-                if(me2.Number >= 0) {
-                    beats = me2.Beats;
-                    beatType = me2.BeatType;
-                    divisions = me2.Divisions;
-                    tempo = me2.Tempo;
+                var measure = song.Rehearsals[re].Measures[me];
+                if(measure.Number >= 0) {
+                    beats = measure.Beats;
+                    beatType = measure.BeatType;
+                    divisions = measure.Divisions;
+                    tempo = measure.Tempo;
                     if(tempo > 0) {
                         if(tempo > highTempo) {
                             highTempo = tempo;
@@ -783,21 +783,21 @@ public class GameController : MonoBehaviour {
 
         for(var re= 0; re < song.Rehearsals.Count; re++) {
             for(var me= 0; me < song.Rehearsals[re].Measures.Count; me++) {
-                var me2 = song.Rehearsals[re].Measures[me];
-                if(me2.Number >= 0) {
+                var measure = song.Rehearsals[re].Measures[me];
+                if(measure.Number >= 0) {
                     var ignoreMeasure = false;
                     if(songRange != null) {
                         if(songRange.R2 < re || songRange.R1 > re) ignoreMeasure = true;
                         if(songRange.R1 == re && songRange.M1 > me) ignoreMeasure = true;
                         if(songRange.R2 == re && songRange.M2 < me) ignoreMeasure = true;
                     }
-                    beats = me2.Beats;
-                    beatType = me2.BeatType;
-                    divisions = me2.Divisions;
-                    tempo = me2.Tempo;
+                    beats = measure.Beats;
+                    beatType = measure.BeatType;
+                    divisions = measure.Divisions;
+                    tempo = measure.Tempo;
 
                     if(tempo != 0) {
-                        float measureStart = timeAccumuluator;
+                        float measureStart = timeAccumulator;
                         // This is the measure width divided by beats. The measureStart terms
                         // cancel out. Example: a 4/4 measure at tempo 120 with scale 240 is
                         // 4/4/120·240 = 2 units wide, so each beat is 0.5.
@@ -855,27 +855,27 @@ public class GameController : MonoBehaviour {
                         }
                         for(var k= 0; k < song.Rehearsals[re].Measures[me].Voices[0].PlayEvents.Count; k++) {
                             var playEvent = song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k];
-                            var noteStart2 = timeAccumuluator + playEvent.Offset/measureDuration/tempo * scale;
+                            var playEventStart = timeAccumulator + playEvent.Offset/measureDuration/tempo * scale;
                             var chordName = playEvent.Harmony == null ? "" : playEvent.Harmony.ChordArea;
 
                             if(playEvent.Harmony != null) {
-                                var chordName2 = playEvent.Harmony.ChordArea;
+                                var chordLabel = playEvent.Harmony.ChordArea;
 
                                 //We found a new chord area... 
                                 var isNewChord = false;
-                                if(chordName2 != "" && prevChord != chordName2) {
+                                if(chordLabel != "" && prevChord != chordLabel) {
                                     isNewChord = true;
-                                    chordStartPosition = noteStart2;
+                                    chordStartPosition = playEventStart;
                                 } else {
-                                    chordName2 = playEvent.Harmony.Chord;
+                                    chordLabel = playEvent.Harmony.Chord;
                                 }
 
-                                Chord chordObject = CreateChord(chordName2, noteStart2);
+                                Chord chordObject = CreateChord(chordLabel, playEventStart);
                                 chordObject.isAreaStart = isNewChord;
                                 chordObject.transform.localPosition = new Vector3(chordObject.startPos, chordY, -2);
                                 chordList.Add(chordObject);
 
-                                var time = noteStart2 / currentNoteSpeed;
+                                var time = playEventStart / currentNoteSpeed;
                                 chordObject.showTime = time - 5;
 
                                 chordObject.hideTime = time + 2;
@@ -886,7 +886,7 @@ public class GameController : MonoBehaviour {
                                 Chord lastAreaChord = GetLastChordAreaStart(chordList);
                                 if(lastAreaChord != null) {
                                     var start = chordStartPosition;
-                                    var w = Mathf.Abs(noteStart2) - Mathf.Abs(Mathf.Abs(start));
+                                    var w = Mathf.Abs(playEventStart) - Mathf.Abs(Mathf.Abs(start));
                                     lastAreaChord.ShowChordArea(w);
 
                                     lastAreaChord.hideTime = lastAreaChord.hideTime + (int)(w/(currentNoteSpeed)) + 2;
@@ -895,19 +895,19 @@ public class GameController : MonoBehaviour {
 
                             prevChord = chordName;
 
-                            List<Note> _chordNotes = new List<Note>();
-                            List<int> nNumbers = new List<int>();
+                            List<Note> chordNoteList = new List<Note>();
+                            List<int> noteNumbers = new List<int>();
 
                             for(var kk= 0; kk < song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k].Notes.Count; kk++) {
                                 var n = song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k].Notes[kk];
                                 int lineNumber = n.Technical.StringNumber;
                                 int fret = n.Technical.Fret;
 
-                                // Unlike noteStart2 above, this includes the beats/beatType
+                                // Unlike playEventStart above, this includes the beats/beatType
                                 // factor, so note positions and chord positions use different
                                 // offset scaling.
-                                float noteStart = timeAccumuluator + beats / beatType * (playEvent.Offset / measureDuration / tempo) * scale;
-                                float noteEnd = timeAccumuluator + beats / beatType * (((float)playEvent.Offset + (float)n.Duration) / measureDuration / tempo) * scale;
+                                float noteStart = timeAccumulator + beats / beatType * (playEvent.Offset / measureDuration / tempo) * scale;
+                                float noteEnd = timeAccumulator + beats / beatType * (((float)playEvent.Offset + (float)n.Duration) / measureDuration / tempo) * scale;
 
                                 // For slurs
                                 if(n.Slur != null) {
@@ -947,7 +947,7 @@ public class GameController : MonoBehaviour {
                                 Note noteObject = Instantiate(notePrefab);
                                 noteObject.SetActive(true);
 
-                                bool noNote = true;
+                                bool pluck = true;
 
                                 // We only want to keep the first part of a tie note and ignore every other note
                                 bool hasConnectableNumber = n.Tie != null && n.Tie.Id != "";
@@ -1009,7 +1009,7 @@ public class GameController : MonoBehaviour {
                                 // 5-lineNumber is passed as the string argument, so the
                                 // stringNumber and lineNumber fields count strings from opposite
                                 // ends.
-                                noteObject.Configure(this, fret, 5-lineNumber, guitar.transform, playLine, noteStart, n, noNote);
+                                noteObject.Configure(this, fret, 5-lineNumber, guitar.transform, playLine, noteStart, n, pluck);
                                 noteObject.transform.localPosition = new Vector3(noteObject.startPos, yPosition, line.transform.localPosition.z * order - 3.0f - lineNumber);
                                 order+=0.0001f;
 
@@ -1029,16 +1029,16 @@ public class GameController : MonoBehaviour {
                                     noteObject.autoPlay = randomWeight > 25;
                                 }
 
-                                if (int.TryParse(n.Technical.LhFinger, out int lhFingrNo))
-                                    noteObject.finger = lhFingrNo;
+                                if (int.TryParse(n.Technical.LhFinger, out int leftHandFinger))
+                                    noteObject.finger = leftHandFinger;
 
                                 // A pitch-like key built from string and fret. Frets on strings
                                 // with stringNumber 4 and higher are shifted down by one. These
                                 // keys are registered with the audio controller together with the
                                 // Note objects.
-                                int num = noteObject.stringNumber*5+noteObject.fret;
+                                int noteNumber = noteObject.stringNumber*5+noteObject.fret;
                                 if(noteObject.stringNumber >= 4) {
-                                    num-=1;
+                                    noteNumber-=1;
                                 }
                                 noteObject.lineNumber = lineNumber;
                                 // Every note of a play event shares one point. For example, a
@@ -1049,8 +1049,8 @@ public class GameController : MonoBehaviour {
                                 maxScore += noteObject.scoreValue;
 
                                 noteList.Add(noteObject);
-                                _chordNotes.Add(noteObject);
-                                nNumbers.Add(num);
+                                chordNoteList.Add(noteObject);
+                                noteNumbers.Add(noteNumber);
 
                                 float start = noteStart / currentNoteSpeed;
                                 float end = noteEnd / currentNoteSpeed;
@@ -1060,16 +1060,16 @@ public class GameController : MonoBehaviour {
                                 noteObject.hideTime = end + 5;
                             }
 
-                            Note[] chordNotes = _chordNotes.ToArray();
+                            Note[] chordNotes = chordNoteList.ToArray();
                             if(chordNotes.Length >= 2) {
                                 chordNotesList.Add(chordNotes);
                             }
 
-                            audioController.RegisterNotes(nNumbers.ToArray(), chordNotes);
+                            audioController.RegisterNotes(noteNumbers.ToArray(), chordNotes);
                         }
 
                         // Accumulator is used for computing the start position of the first note in the next measure (end of last node in current measure)
-                        timeAccumuluator += beats/beatType/tempo * scale;
+                        timeAccumulator += beats/beatType/tempo * scale;
                     }
                 }
             }
@@ -1180,9 +1180,9 @@ public class GameController : MonoBehaviour {
 
             noteInspector = Instantiate(noteInspectorPrefab);
 
-            Vector2 d = WantedHeightAndYForNoteInspector();
-            noteInspector.SetScale(new Vector3(d.x, d.x, -3));
-            noteInspector.transform.localPosition = new Vector3(noteInspector.transform.localPosition.x, d.y, noteInspector.transform.localPosition.z);
+            Vector2 heightAndY = WantedHeightAndYForNoteInspector();
+            noteInspector.SetScale(new Vector3(heightAndY.x, heightAndY.x, -3));
+            noteInspector.transform.localPosition = new Vector3(noteInspector.transform.localPosition.x, heightAndY.y, noteInspector.transform.localPosition.z);
             noteInspectorArrow.gameObject.SetActive(true);
             noteInspector.gameObject.SetActive(false);
 
@@ -1346,9 +1346,9 @@ public class GameController : MonoBehaviour {
 
         for(var i = nextIndex; i < notes.Length; i++) {
             var currentNote = notes[i];
-            var delta =  currentNote.transform.localPosition.x;
+            var noteX =  currentNote.transform.localPosition.x;
             // Allow note diff of deltaDiff
-            if(delta < xPos + deltaDiff && delta > xPos - deltaDiff) {
+            if(noteX < xPos + deltaDiff && noteX > xPos - deltaDiff) {
                 count++;
             }
         }
@@ -1612,7 +1612,7 @@ public class GameController : MonoBehaviour {
 
             // The pause is subtracted so that waiting time in inspector mode is not rated as a
             // late note.
-            var _scoreType = ScoreTypeForMsFromPlayLine(msFromPlayLine - (int)(timeOffset * 1000));
+            var scoreType = ScoreTypeForMsFromPlayLine(msFromPlayLine - (int)(timeOffset * 1000));
             
             // Make not fault if note was not a success and game is in note inspector mode
             if(timeOffset > 0.5f && pauseModeFailed == false && GameInfo.gameMode == GameMode.NoteInspector) {
@@ -1630,10 +1630,10 @@ public class GameController : MonoBehaviour {
                 noteInspectorArrow.GetComponent<SpriteRenderer>().color = Color.green;
             }
 
-            UpdateScoreControllerFromScoreType(_scoreType);
+            UpdateScoreControllerFromScoreType(scoreType);
             UpdateSpecialScoreFromNote(note, true);
             correctlyPlayedNotes.Add(note);
-            cameraController.ShowHitAtIndex(note.lineNumber, TimingTextForScoreType(_scoreType), PrivariaColorUtility.GetTimingColor(_scoreType));
+            cameraController.ShowHitAtIndex(note.lineNumber, TimingTextForScoreType(scoreType), PrivariaColorUtility.GetTimingColor(scoreType));
         } else {
 
             if(showComboCounter) {
@@ -1926,7 +1926,7 @@ public class GameController : MonoBehaviour {
         }
 
         // This is the practice pass mark in percent.
-        float startTime = 94.99f;
+        float passMark = 94.99f;
 
         if(finishedNotes >= notes.Length && !gameIsOver) {
             PrivariaLogger.Log("GAME OVER!");
@@ -1974,7 +1974,7 @@ public class GameController : MonoBehaviour {
 
                 // The run finishes when it passes the mark, has nothing to score, or has hit 5
                 // iterations. Otherwise the scene reloads for another try.
-                if(maxScore == 0 || score >= startTime || ExercisesHandlerSingleton.Instance.iterations >= 5) {
+                if(maxScore == 0 || score >= passMark || ExercisesHandlerSingleton.Instance.iterations >= 5) {
 
                     ExercisesHandlerSingleton.Instance.iterations = 0;
                     if(GameInfo.gameMode == GameMode.Normal) {
@@ -2049,10 +2049,10 @@ public class GameController : MonoBehaviour {
                 }
                 prevMetBeatLength = beatLength;
             } else if(nextMetBeat < tp) {
-                var timeSinceLastReally = beatLength - tp % beatLength;
+                var timeToNextBeat = beatLength - tp % beatLength;
                 // Time to switch to next!
-                if(timeSinceLastReally < 0.1f*100) { // Only if close enough
-                    nextMetBeat=(tp + timeSinceLastReally);
+                if(timeToNextBeat < 0.1f*100) { // Only if close enough
+                    nextMetBeat=(tp + timeToNextBeat);
                     if(GameInfo.isMetronome) {
                         if(tp % (beatLength * tempoChange.beats) < beatLength) {
                             beatPointer.Play();
