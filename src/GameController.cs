@@ -131,7 +131,7 @@ public class GameController : MonoBehaviour {
     private int guitarNeckBottomIndex;
     private int guitarNeckBackBottomIndex;
     private int guitarNeckSmallBackBottomIndex;
-    private int guitarNeckLowestY;
+    private int guitarNeckLowestIndex;
 
     /** Chord Y position */
     private float chordY;
@@ -410,18 +410,18 @@ public class GameController : MonoBehaviour {
         float guitarBottomWorldY = 5 - (100 - guitarBottomYPercent) / 10.0f;
         float guitarBottomSlope = -guitarBottomWorldY / eyeZ;
 
-        guitarNeckLowestY = guitarNeckBottomIndex;
+        guitarNeckLowestIndex = guitarNeckBottomIndex;
         // Picks whichever outline point lies lowest relative to the guitar bottom sightline, so
         // that the neck rests on that point.
         if (GetSlope(coords[guitarNeckBottomIndex], coords[guitarNeckBackBottomIndex]) < guitarBottomSlope) {
-            guitarNeckLowestY = guitarNeckBackBottomIndex;
+            guitarNeckLowestIndex = guitarNeckBackBottomIndex;
         }
         if (GetSlope(coords[guitarNeckBackBottomIndex], coords[guitarNeckSmallBackBottomIndex]) < guitarBottomSlope) {
-            guitarNeckLowestY = guitarNeckSmallBackBottomIndex;
+            guitarNeckLowestIndex = guitarNeckSmallBackBottomIndex;
         }
 
         // We find a offset C for y = kx + c
-        float offsetC = coords[guitarNeckLowestY].y - guitarBottomSlope * coords[guitarNeckLowestY].x - guitarBottomWorldY;
+        float offsetC = coords[guitarNeckLowestIndex].y - guitarBottomSlope * coords[guitarNeckLowestIndex].x - guitarBottomWorldY;
 
         // We move all coords on this offsetC
         for (int i = 0; i < coords.Length; i++) {
@@ -434,22 +434,22 @@ public class GameController : MonoBehaviour {
         guitarBottomSlope = -guitarBottomWorldY / eyeZ;
 
         // We calculate slope guitar neck line
-        var slope = (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestY].y) / (coords[guitarNeckTopIndex].x - coords[guitarNeckLowestY].x);
+        var slope = (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestIndex].y) / (coords[guitarNeckTopIndex].x - coords[guitarNeckLowestIndex].x);
 
         // We calculate X position for y = -1.125f ( = 5 - (50 / 135) * 6)
         var offset = coords[guitarNeckTopIndex].y - slope * coords[guitarNeckTopIndex].x;
 
-        var guitarNeckX = coords[guitarNeckLowestY].x;
+        var guitarNeckX = coords[guitarNeckLowestIndex].x;
         // At 90 degrees the neck line is vertical and the slope would be infinite, so the lowest
         // point's x is kept.
         if(guitarAngle != 90f) guitarNeckX = (offset - guitarBottomWorldY) / (guitarBottomSlope - slope);
 
-        float scaleNeck = (guitarBottomSlope * guitarNeckX + guitarBottomWorldY - coords[guitarNeckLowestY].y) / (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestY].y);
+        float scaleNeck = (guitarBottomSlope * guitarNeckX + guitarBottomWorldY - coords[guitarNeckLowestIndex].y) / (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestIndex].y);
         // We setup noteAreVertices
         for (int i = 0; i < coords.Length; i++) {
             // Scales every point about the lowest point, so that the top of the neck reaches the
             // guitar bottom sightline.
-            coords[i] = (coords[i] - coords[guitarNeckLowestY]) * scaleNeck + coords[guitarNeckLowestY];
+            coords[i] = (coords[i] - coords[guitarNeckLowestIndex]) * scaleNeck + coords[guitarNeckLowestIndex];
         }
 
         // Get 1D coords
@@ -581,7 +581,7 @@ public class GameController : MonoBehaviour {
     private bool hasDoneToolTipLayout = false;
 
     private bool shouldShowTooltip = true;
-    private bool shouldShowVideOverlay = true;
+    private bool shouldShowVideoOverlay = true;
 
     private void LayoutTooltipIfNeeded() {
         // This runs at most once per scene. It only runs in practice mode with a current exercise
@@ -1232,7 +1232,7 @@ public class GameController : MonoBehaviour {
         elapsedSeconds = -100;
     }
 
-    private float startPLaylinePos = -1;
+    private float startPlayLinePos = -1;
 
     private int currentNoteIndex;
     private int nextNoteIndex;
@@ -1265,8 +1265,8 @@ public class GameController : MonoBehaviour {
             MoveNoteInspectorToNote(index);
         }
 
-        if(startPLaylinePos < 0) {
-            startPLaylinePos = cameraController.playLineX;
+        if(startPlayLinePos < 0) {
+            startPlayLinePos = cameraController.playLineX;
         }
     }
 
@@ -1373,7 +1373,7 @@ public class GameController : MonoBehaviour {
         audioController.SetTempo(percentage);
     }
 
-    private Dictionary<int, int> prevFretIntString = new Dictionary<int, int>();
+    private Dictionary<int, int> prevFretOnString = new Dictionary<int, int>();
 
     int ScorePercentage() {
         if(notes.Length == 0) return 0;
@@ -1736,8 +1736,8 @@ public class GameController : MonoBehaviour {
             break;
             case Privaria.Annotation.V1.SlurActionType.Unspecified:
                 // pull off and hammer on based on frets on the same string
-                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified && prevFretIntString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
-                    if(prevFretIntString[note.annotationNote.Technical.StringNumber] < note.annotationNote.Technical.Fret) {
+                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified && prevFretOnString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
+                    if(prevFretOnString[note.annotationNote.Technical.StringNumber] < note.annotationNote.Technical.Fret) {
                         if(hit) scoreController.hammerOns.score += 1;
                         else scoreController.hammerOns.total += 1;
                     } else {
@@ -1760,7 +1760,7 @@ public class GameController : MonoBehaviour {
         if(note.annotationNote != null) {
             // This has to run after the slur check so that the comparison uses the earlier note's
             // fret.
-            prevFretIntString[note.annotationNote.Technical.StringNumber] = note.annotationNote.Technical.Fret;
+            prevFretOnString[note.annotationNote.Technical.StringNumber] = note.annotationNote.Technical.Fret;
         }
     }
 
@@ -1865,8 +1865,8 @@ public class GameController : MonoBehaviour {
         // at iter % 10. In the first ten frames after a restart, step is 1, so everything is
         // checked. Notes are shown one second of scrolling before they reach the right screen
         // edge.
-        const int framesPerFrame = 10;
-        int step = framesPerFrame;
+        const int framesPerSweep = 10;
+        int step = framesPerSweep;
         int o = iter;
 
         if(iter < 10) {
@@ -1874,7 +1874,7 @@ public class GameController : MonoBehaviour {
             step = 1;
         }
 
-        int n = o % framesPerFrame;
+        int n = o % framesPerSweep;
         while(n < notes.Length) {
             if(notes[n].transform.localPosition.x + notes[n].width
                 < cameraController.cameraX - screenWidth / 2) {
@@ -1891,7 +1891,7 @@ public class GameController : MonoBehaviour {
             n+=step;
         }
 
-        int b = o % framesPerFrame;
+        int b = o % framesPerSweep;
         while(b < beatIndicators.Length) {
             if(beatIndicators[b].transform.localPosition.x
                 < cameraController.cameraX - screenWidth*1) {
@@ -2139,7 +2139,7 @@ public class GameController : MonoBehaviour {
         }
 
         // A negative value makes the next MoveCameraToNote record the new start position.
-        startPLaylinePos = -1; // So it will update on play
+        startPlayLinePos = -1; // So it will update on play
         pauseTimeSum = 0;
         // Scores are posted before the counters below are cleared.
         PostScoreIfNeeded();
@@ -2238,7 +2238,7 @@ public class GameController : MonoBehaviour {
         }
 
         // Weight percentages based on ratio of end time and pause time
-        var effectiveDuration = (cameraController.playLineX - startPLaylinePos)/currentNoteSpeed;
+        var effectiveDuration = (cameraController.playLineX - startPlayLinePos)/currentNoteSpeed;
         var totalDuration = effectiveDuration + pauseTimeSum;
         var ratio = totalDuration/effectiveDuration;
         Dictionary<string, float> scores = new Dictionary<string, float>();
