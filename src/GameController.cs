@@ -202,8 +202,7 @@ public class GameController : MonoBehaviour {
             // so anything happening per second is related to the scale variable
             // 0.25 seconds per beat at 100% tempo (16th notes)
             // Distance per second, seconds per minute
-            float speed = scale*0.25f*(gameSpeedPercentage/100.0f)/60.0f;
-            return speed;
+            return scale*0.25f*(gameSpeedPercentage/100.0f)/60.0f;
         }
     }
 
@@ -308,8 +307,7 @@ public class GameController : MonoBehaviour {
 
     private void SetDebugSongIfNeeded() {
         if(GameInfo.selectedSong == null) {
-            var jsonSettings = new JsonParser.Settings(100);
-            var parser = new JsonParser(jsonSettings);
+            var parser = new JsonParser(new JsonParser.Settings(100));
             string[] songNames = {"sweetChild", "asturias", "comfortablyNumb"};
             Privaria.Gateway.V1.Song song = Privaria.Gateway.V1.Song.Parser.ParseFrom(File.ReadAllBytes(GameInfo.grpcSongsPath + "/" + songNames[2] + ".pbdata"));
             PrivariaLogger.Log("SONG: " + song);
@@ -503,8 +501,7 @@ public class GameController : MonoBehaviour {
             
             playLine.localPosition = new Vector3(xPosition, yPosition, 7f);
 
-            var noteScale = noteScalesAndPositions[i].x;
-            playLine.SetHeight(noteScale, perspectiveSize);
+            playLine.SetHeight(noteScalesAndPositions[i].x, perspectiveSize);
         }
 
         Vector3 playLineLocalPos = playLine.transform.localPosition;
@@ -885,8 +882,7 @@ public class GameController : MonoBehaviour {
                             if(prevChord != "" && chordName != prevChord) {
                                 Chord lastAreaChord = GetLastChordAreaStart(chordList);
                                 if(lastAreaChord != null) {
-                                    var start = chordStartPosition;
-                                    var w = Mathf.Abs(playEventStart) - Mathf.Abs(Mathf.Abs(start));
+                                    var w = Mathf.Abs(playEventStart) - Mathf.Abs(Mathf.Abs(chordStartPosition));
                                     lastAreaChord.ShowChordArea(w);
 
                                     lastAreaChord.hideTime = lastAreaChord.hideTime + (int)(w/(currentNoteSpeed)) + 2;
@@ -1143,7 +1139,7 @@ public class GameController : MonoBehaviour {
 
     private Chord CreateChord(string name, float startPosition) {
 
-        Chord chord = Instantiate(chordPrefab) as Chord;
+        Chord chord = Instantiate(chordPrefab);
 
         chord.Configure(name, this, guitar.transform, startPosition);
 
