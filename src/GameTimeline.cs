@@ -73,8 +73,7 @@ public class GameTimeline : MonoBehaviour
                     float beats = measure.Beats;
                     float beatType = measure.BeatType;
                     float measureTempo = measure.Tempo;
-                    var currentMeasure = beats / beatType / measureTempo;
-                    songTime += currentMeasure;
+                    songTime += beats / beatType / measureTempo;
                 }
             }
         }
@@ -99,10 +98,10 @@ public class GameTimeline : MonoBehaviour
                             // Converts offsets in divisions into the same units as a measure's
                             // length. With divisions 2 and tempo 120 this is 960, so an offset of
                             // 4 divisions (two quarters) gives 4/960 ≈ 0.00417, half of a 4/4 bar.
-                            float currentTime = measureTempo * measure.Divisions * 4f;
-                            float intervalStart = (float)currentSongTime + ((float)playEvent.Offset / currentTime);
-                            float intervalEnd = (float)currentSongTime + ((float)playEvent.Offset + (float)note.Duration) / currentTime;
-                            float intervalSquareLength = (float)System.Math.Abs(System.Math.Abs(intervalEnd) - System.Math.Abs(intervalStart));
+                            float divisionsPerUnit = measureTempo * measure.Divisions * 4f;
+                            float intervalStart = currentSongTime + ((float)playEvent.Offset / divisionsPerUnit);
+                            float intervalEnd = currentSongTime + ((float)playEvent.Offset + (float)note.Duration) / divisionsPerUnit;
+                            float intervalSquareLength = System.Math.Abs(System.Math.Abs(intervalEnd) - System.Math.Abs(intervalStart));
                             intervalStart = intervalStart / songTime;
                             intervalEnd = intervalEnd / songTime;
                             intervalSquareLength = intervalSquareLength / songTime;
@@ -114,7 +113,7 @@ public class GameTimeline : MonoBehaviour
                             }
                     
                             intervalStart = intervalStart * background.actualWidth;
-                            intervalSquareLength = (float)intervalSquareLength * background.actualWidth;
+                            intervalSquareLength = intervalSquareLength * background.actualWidth;
 
                             SpriteObject instSprite;
 
@@ -133,12 +132,11 @@ public class GameTimeline : MonoBehaviour
                             instSprite.GetComponent<SpriteRenderer>().color = PrivariaColorUtility.GetFretColor(note.Technical.Fret);
 
                             // Rows run top-down by string number, each one sixth of the height
-                            // below the previous; this value is the vertical position despite its
-                            // name.
-                            float xPos = background.actualHeight / 2f - totalSquareHeight / 2 - (background.actualHeight / 6f) * lineNumber;
+                            // below the previous.
+                            float yPos = background.actualHeight / 2f - totalSquareHeight / 2 - (background.actualHeight / 6f) * lineNumber;
                             instSprite.localPosition = new Vector3(
                                 -background.actualWidth / 2f + intervalStart + intervalSquareLength / 2f,
-                                xPos,
+                                yPos,
                                 -2f
                             );
                             instSprite.SetWidth(intervalSquareLength);
@@ -249,9 +247,9 @@ public class GameTimeline : MonoBehaviour
         int noteCount = 0;
         for(int rehearsal = 0; rehearsal < song.Rehearsals.Count; rehearsal++) {
             for(int measure = 0; measure < song.Rehearsals[rehearsal].Measures.Count; measure++) {
-                var measureIndex = song.Rehearsals[rehearsal].Measures[measure];
+                var currentMeasure = song.Rehearsals[rehearsal].Measures[measure];
 
-                if(measureIndex.Number < 0 || measureIndex.Tempo == 0)
+                if(currentMeasure.Number < 0 || currentMeasure.Tempo == 0)
                     continue;
 
                 for(int playEvent = 0; playEvent < song.Rehearsals[rehearsal].Measures[measure].Voices[0].PlayEvents.Count; playEvent++) {
@@ -267,8 +265,8 @@ public class GameTimeline : MonoBehaviour
         int measureCount = 0;
         for(int rehearsal = 0; rehearsal < song.Rehearsals.Count; rehearsal++) {
             for(int measure = 0; measure < song.Rehearsals[rehearsal].Measures.Count; measure++) {
-                var measureIndex = song.Rehearsals[rehearsal].Measures[measure];
-                if(measureIndex.Number < 0 || measureIndex.Tempo == 0)
+                var currentMeasure = song.Rehearsals[rehearsal].Measures[measure];
+                if(currentMeasure.Number < 0 || currentMeasure.Tempo == 0)
                     continue;
 
                 measureCount = measureCount + 1;
