@@ -209,9 +209,7 @@ public class NoteInspector : MonoBehaviour
             minFret = maxFret;
         }
 
-        var fretAreas = CalculateNeededFretAreas();
-
-        LayoutViews(fretAreas);
+        LayoutViews(CalculateNeededFretAreas());
 
         hasLayedOutViewsOnce = true;
     }
@@ -257,34 +255,34 @@ public class NoteInspector : MonoBehaviour
 
     private void CalculateLayoutVariables()
     { 
-        var percentagePadder = 100f;
-        stringCornerPadding = foregroundHeight * (stringOuterPaddingPercentage / percentagePadder);
-        stringWidth = foregroundHeight * (stringWidthPercentage / percentagePadder);
-        fretDistance = foregroundWidth  * (fretDistancePercentage / percentagePadder);
-        fretWidth = foregroundWidth * (fretWidthPercentage / percentagePadder);
-        noteSize = foregroundHeight * (noteSizePercentage / percentagePadder);
-        headIndicatorWidth = foregroundWidth * (headIndicatorWidthPercentage / percentagePadder);
+        var percentDivisor = 100f;
+        stringCornerPadding = foregroundHeight * (stringOuterPaddingPercentage / percentDivisor);
+        stringWidth = foregroundHeight * (stringWidthPercentage / percentDivisor);
+        fretDistance = foregroundWidth  * (fretDistancePercentage / percentDivisor);
+        fretWidth = foregroundWidth * (fretWidthPercentage / percentDivisor);
+        noteSize = foregroundHeight * (noteSizePercentage / percentDivisor);
+        headIndicatorWidth = foregroundWidth * (headIndicatorWidthPercentage / percentDivisor);
     }
 
     private void LayoutViews(int fretAreas)
     {
-        // Despite the name, true means the board starts at the nut. The head indicator is then
+        // True means the board starts at the nut. The head indicator is then
         // drawn and the fret number is hidden.
-        var hideHeadIndicator = startFret == 0;
+        var showHeadIndicator = startFret == 0;
 
         // fretFadeScale is 0 here, so this equals fretAreas. A fractional value would add a partly
         // cut-off area at the right edge; AddFrets clips that area and draws no fret wire for it.
         var adjustedFretAreas = fretAreas + 1f * fretFadeScale;        
 
-        var locationBeginning = hideHeadIndicator ? headIndicatorWidth : 0;
+        var locationBeginning = showHeadIndicator ? headIndicatorWidth : 0;
 
         SetForegroundWidth(locationBeginning + fretDistance * adjustedFretAreas);
 
-        AddStrings(hideHeadIndicator);
-        AddFrets(hideHeadIndicator, Mathf.CeilToInt(adjustedFretAreas));
+        AddStrings(showHeadIndicator);
+        AddFrets(showHeadIndicator, Mathf.CeilToInt(adjustedFretAreas));
         AddNotes();
 
-        if(hideHeadIndicator)
+        if(showHeadIndicator)
         { 
             AddHeadIndicator();
             HideFretText();
@@ -308,20 +306,20 @@ public class NoteInspector : MonoBehaviour
         var stringShadeArray = new List<SpriteObject>();
 
         float padding = stringCornerPadding;
-        float sHeight = stringWidth / 2;
+        float halfStringWidth = stringWidth / 2;
         // The space left after removing half a string width for each of stringsCount+1 strings and
         // the outer padding on both sides. It is spread over the 5 gaps between the 6 strings.
-        float padding2 = (foregroundHeight - (sHeight * (stringsCount + 1)) - (padding * 2));
+        float freeSpace = (foregroundHeight - (halfStringWidth * (stringsCount + 1)) - (padding * 2));
         // The y of the top string is half the height minus its half-width and the padding. Each
         // later string is stepped down by stringPadding.
-        float padding3 = foregroundHeight / 2 - sHeight - padding;
+        float stringY = foregroundHeight / 2 - halfStringWidth - padding;
 
-        stringPadding = padding2 / (stringsCount - 1) + sHeight;
+        stringPadding = freeSpace / (stringsCount - 1) + halfStringWidth;
         for (int c = 0; c < stringsCount; c++)
         {
-            stringArray.Add(AddString(showHeadIndicator ? headIndicatorWidth : 0, padding3, stringWidth, c, this.transform));
-            stringShadeArray.Add(AddStringShade(showHeadIndicator ? headIndicatorWidth : 0, padding3, stringWidth, c, this.transform));
-            padding3 -= stringPadding;
+            stringArray.Add(AddString(showHeadIndicator ? headIndicatorWidth : 0, stringY, stringWidth, c, this.transform));
+            stringShadeArray.Add(AddStringShade(showHeadIndicator ? headIndicatorWidth : 0, stringY, stringWidth, c, this.transform));
+            stringY -= stringPadding;
         }
 
         strings = stringArray.ToArray();
@@ -458,8 +456,7 @@ public class NoteInspector : MonoBehaviour
 
     public void SetScale(Vector3 scale)
     {
-        var newScale = new Vector3(scale.x - backgroundPadding, scale.y - backgroundPadding, scale.z);
-        SetForegroundScale(newScale);
+        SetForegroundScale(new Vector3(scale.x - backgroundPadding, scale.y - backgroundPadding, scale.z));
     }
 
     private void SetFretTextPosition(Vector3 position)
