@@ -34,12 +34,12 @@ public class GameVideoHandler : MonoBehaviour {
         var filename = "timbro_" + pathComponents[pathComponents.Length - 1];
 
         // persistentDataPath does not throw exception if it doesn't exist... Need to create own folder
-        string androidPath = Path.Combine(Application.persistentDataPath, "videos");
-        if (!Directory.Exists(androidPath)) {
-            Directory.CreateDirectory(androidPath);
+        string videosPath = Path.Combine(Application.persistentDataPath, "videos");
+        if (!Directory.Exists(videosPath)) {
+            Directory.CreateDirectory(videosPath);
         }
 
-        var destinationPath = Path.Combine(androidPath, filename);
+        var destinationPath = Path.Combine(videosPath, filename);
 
         if (!string.IsNullOrEmpty(destinationPath)) {
             // An existing file with the same name is replaced, since File.Move will not overwrite.
