@@ -83,7 +83,7 @@ public class NoteInspector : MonoBehaviour
     private float noteSize;
     private float headIndicatorWidth;
     private float fretFadeScale = 0;
-    private bool hasLayedOutViewsOnce = false;
+    private bool hasLaidOutViewsOnce = false;
     private float shadowY;
     private float shadowX;
 
@@ -122,7 +122,7 @@ public class NoteInspector : MonoBehaviour
     private void RemoveVisibleObjectsIfNeeded()
     {
         // On the first layout the arrays are still null, so there is nothing to destroy.
-        if (hasLayedOutViewsOnce == false)
+        if (hasLaidOutViewsOnce == false)
         {
             return;
         }
@@ -176,7 +176,7 @@ public class NoteInspector : MonoBehaviour
         // Sizes come from the foreground scale. LayoutViews then changes the foreground width, so
         // they are computed only once; recomputing them later would make fret spacing grow with
         // every layout.
-        if (!hasLayedOutViewsOnce)
+        if (!hasLaidOutViewsOnce)
         {
             CalculateLayoutVariables();
         }
@@ -211,7 +211,7 @@ public class NoteInspector : MonoBehaviour
 
         LayoutViews(CalculateNeededFretAreas());
 
-        hasLayedOutViewsOnce = true;
+        hasLaidOutViewsOnce = true;
     }
 
     /// <summary>
