@@ -131,7 +131,7 @@ public class GameController : MonoBehaviour {
     private int guitarNeckBottomIndex;
     private int guitarNeckBackBottomIndex;
     private int guitarNeckSmallBackBottomIndex;
-    private int guitarNeckLowestY;
+    private int guitarNeckLowestIndex;
 
     /** Chord Y position */
     private float chordY;
@@ -202,8 +202,7 @@ public class GameController : MonoBehaviour {
             // so anything happening per second is related to the scale variable
             // 0.25 seconds per beat at 100% tempo (16th notes)
             // Distance per second, seconds per minute
-            float speed = scale*0.25f*(gameSpeedPercentage/100.0f)/60.0f;
-            return speed;
+            return scale*0.25f*(gameSpeedPercentage/100.0f)/60.0f;
         }
     }
 
@@ -308,8 +307,7 @@ public class GameController : MonoBehaviour {
 
     private void SetDebugSongIfNeeded() {
         if(GameInfo.selectedSong == null) {
-            var jsonSettings = new JsonParser.Settings(100);
-            var parser = new JsonParser(jsonSettings);
+            var parser = new JsonParser(new JsonParser.Settings(100));
             string[] songNames = {"sweetChild", "asturias", "comfortablyNumb"};
             Privaria.Gateway.V1.Song song = Privaria.Gateway.V1.Song.Parser.ParseFrom(File.ReadAllBytes(GameInfo.grpcSongsPath + "/" + songNames[2] + ".pbdata"));
             PrivariaLogger.Log("SONG: " + song);
@@ -410,18 +408,18 @@ public class GameController : MonoBehaviour {
         float guitarBottomWorldY = 5 - (100 - guitarBottomYPercent) / 10.0f;
         float guitarBottomSlope = -guitarBottomWorldY / eyeZ;
 
-        guitarNeckLowestY = guitarNeckBottomIndex;
+        guitarNeckLowestIndex = guitarNeckBottomIndex;
         // Picks whichever outline point lies lowest relative to the guitar bottom sightline, so
         // that the neck rests on that point.
         if (GetSlope(coords[guitarNeckBottomIndex], coords[guitarNeckBackBottomIndex]) < guitarBottomSlope) {
-            guitarNeckLowestY = guitarNeckBackBottomIndex;
+            guitarNeckLowestIndex = guitarNeckBackBottomIndex;
         }
         if (GetSlope(coords[guitarNeckBackBottomIndex], coords[guitarNeckSmallBackBottomIndex]) < guitarBottomSlope) {
-            guitarNeckLowestY = guitarNeckSmallBackBottomIndex;
+            guitarNeckLowestIndex = guitarNeckSmallBackBottomIndex;
         }
 
         // We find a offset C for y = kx + c
-        float offsetC = coords[guitarNeckLowestY].y - guitarBottomSlope * coords[guitarNeckLowestY].x - guitarBottomWorldY;
+        float offsetC = coords[guitarNeckLowestIndex].y - guitarBottomSlope * coords[guitarNeckLowestIndex].x - guitarBottomWorldY;
 
         // We move all coords on this offsetC
         for (int i = 0; i < coords.Length; i++) {
@@ -434,22 +432,22 @@ public class GameController : MonoBehaviour {
         guitarBottomSlope = -guitarBottomWorldY / eyeZ;
 
         // We calculate slope guitar neck line
-        var slope = (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestY].y) / (coords[guitarNeckTopIndex].x - coords[guitarNeckLowestY].x);
+        var slope = (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestIndex].y) / (coords[guitarNeckTopIndex].x - coords[guitarNeckLowestIndex].x);
 
         // We calculate X position for y = -1.125f ( = 5 - (50 / 135) * 6)
         var offset = coords[guitarNeckTopIndex].y - slope * coords[guitarNeckTopIndex].x;
 
-        var guitarNeckX = coords[guitarNeckLowestY].x;
+        var guitarNeckX = coords[guitarNeckLowestIndex].x;
         // At 90 degrees the neck line is vertical and the slope would be infinite, so the lowest
         // point's x is kept.
         if(guitarAngle != 90f) guitarNeckX = (offset - guitarBottomWorldY) / (guitarBottomSlope - slope);
 
-        float scaleNeck = (guitarBottomSlope * guitarNeckX + guitarBottomWorldY - coords[guitarNeckLowestY].y) / (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestY].y);
+        float scaleNeck = (guitarBottomSlope * guitarNeckX + guitarBottomWorldY - coords[guitarNeckLowestIndex].y) / (coords[guitarNeckTopIndex].y - coords[guitarNeckLowestIndex].y);
         // We setup noteAreVertices
         for (int i = 0; i < coords.Length; i++) {
             // Scales every point about the lowest point, so that the top of the neck reaches the
             // guitar bottom sightline.
-            coords[i] = (coords[i] - coords[guitarNeckLowestY]) * scaleNeck + coords[guitarNeckLowestY];
+            coords[i] = (coords[i] - coords[guitarNeckLowestIndex]) * scaleNeck + coords[guitarNeckLowestIndex];
         }
 
         // Get 1D coords
@@ -503,8 +501,7 @@ public class GameController : MonoBehaviour {
             
             playLine.localPosition = new Vector3(xPosition, yPosition, 7f);
 
-            var noteScale = noteScalesAndPositions[i].x;
-            playLine.SetHeight(noteScale, perspectiveSize);
+            playLine.SetHeight(noteScalesAndPositions[i].x, perspectiveSize);
         }
 
         Vector3 playLineLocalPos = playLine.transform.localPosition;
@@ -581,7 +578,7 @@ public class GameController : MonoBehaviour {
     private bool hasDoneToolTipLayout = false;
 
     private bool shouldShowTooltip = true;
-    private bool shouldShowVideOverlay = true;
+    private bool shouldShowVideoOverlay = true;
 
     private void LayoutTooltipIfNeeded() {
         // This runs at most once per scene. It only runs in practice mode with a current exercise
@@ -755,17 +752,17 @@ public class GameController : MonoBehaviour {
         float lastTempo = -1;
 
         float order = 1;
-        float timeAccumuluator = 0;
+        float timeAccumulator = 0;
         string prevChord = "";
 
         for(var re= 0; re < song.Rehearsals.Count; re++) {
             for(var me= 0; me < song.Rehearsals[re].Measures.Count; me++) {
-                var me2 = song.Rehearsals[re].Measures[me];
-                if(me2.Number >= 0) {
-                    beats = me2.Beats;
-                    beatType = me2.BeatType;
-                    divisions = me2.Divisions;
-                    tempo = me2.Tempo;
+                var measure = song.Rehearsals[re].Measures[me];
+                if(measure.Number >= 0) {
+                    beats = measure.Beats;
+                    beatType = measure.BeatType;
+                    divisions = measure.Divisions;
+                    tempo = measure.Tempo;
                     if(tempo > 0) {
                         if(tempo > highTempo) {
                             highTempo = tempo;
@@ -783,21 +780,21 @@ public class GameController : MonoBehaviour {
 
         for(var re= 0; re < song.Rehearsals.Count; re++) {
             for(var me= 0; me < song.Rehearsals[re].Measures.Count; me++) {
-                var me2 = song.Rehearsals[re].Measures[me];
-                if(me2.Number >= 0) {
+                var measure = song.Rehearsals[re].Measures[me];
+                if(measure.Number >= 0) {
                     var ignoreMeasure = false;
                     if(songRange != null) {
                         if(songRange.R2 < re || songRange.R1 > re) ignoreMeasure = true;
                         if(songRange.R1 == re && songRange.M1 > me) ignoreMeasure = true;
                         if(songRange.R2 == re && songRange.M2 < me) ignoreMeasure = true;
                     }
-                    beats = me2.Beats;
-                    beatType = me2.BeatType;
-                    divisions = me2.Divisions;
-                    tempo = me2.Tempo;
+                    beats = measure.Beats;
+                    beatType = measure.BeatType;
+                    divisions = measure.Divisions;
+                    tempo = measure.Tempo;
 
                     if(tempo != 0) {
-                        float measureStart = timeAccumuluator;
+                        float measureStart = timeAccumulator;
                         // This is the measure width divided by beats. The measureStart terms
                         // cancel out. Example: a 4/4 measure at tempo 120 with scale 240 is
                         // 4/4/120·240 = 2 units wide, so each beat is 0.5.
@@ -855,27 +852,27 @@ public class GameController : MonoBehaviour {
                         }
                         for(var k= 0; k < song.Rehearsals[re].Measures[me].Voices[0].PlayEvents.Count; k++) {
                             var playEvent = song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k];
-                            var noteStart2 = timeAccumuluator + playEvent.Offset/measureDuration/tempo * scale;
+                            var playEventStart = timeAccumulator + playEvent.Offset/measureDuration/tempo * scale;
                             var chordName = playEvent.Harmony == null ? "" : playEvent.Harmony.ChordArea;
 
                             if(playEvent.Harmony != null) {
-                                var chordName2 = playEvent.Harmony.ChordArea;
+                                var chordLabel = playEvent.Harmony.ChordArea;
 
                                 //We found a new chord area... 
                                 var isNewChord = false;
-                                if(chordName2 != "" && prevChord != chordName2) {
+                                if(chordLabel != "" && prevChord != chordLabel) {
                                     isNewChord = true;
-                                    chordStartPosition = noteStart2;
+                                    chordStartPosition = playEventStart;
                                 } else {
-                                    chordName2 = playEvent.Harmony.Chord;
+                                    chordLabel = playEvent.Harmony.Chord;
                                 }
 
-                                Chord chordObject = CreateChord(chordName2, noteStart2);
+                                Chord chordObject = CreateChord(chordLabel, playEventStart);
                                 chordObject.isAreaStart = isNewChord;
                                 chordObject.transform.localPosition = new Vector3(chordObject.startPos, chordY, -2);
                                 chordList.Add(chordObject);
 
-                                var time = noteStart2 / currentNoteSpeed;
+                                var time = playEventStart / currentNoteSpeed;
                                 chordObject.showTime = time - 5;
 
                                 chordObject.hideTime = time + 2;
@@ -885,8 +882,7 @@ public class GameController : MonoBehaviour {
                             if(prevChord != "" && chordName != prevChord) {
                                 Chord lastAreaChord = GetLastChordAreaStart(chordList);
                                 if(lastAreaChord != null) {
-                                    var start = chordStartPosition;
-                                    var w = Mathf.Abs(noteStart2) - Mathf.Abs(Mathf.Abs(start));
+                                    var w = Mathf.Abs(playEventStart) - Mathf.Abs(Mathf.Abs(chordStartPosition));
                                     lastAreaChord.ShowChordArea(w);
 
                                     lastAreaChord.hideTime = lastAreaChord.hideTime + (int)(w/(currentNoteSpeed)) + 2;
@@ -895,19 +891,19 @@ public class GameController : MonoBehaviour {
 
                             prevChord = chordName;
 
-                            List<Note> _chordNotes = new List<Note>();
-                            List<int> nNumbers = new List<int>();
+                            List<Note> chordNoteList = new List<Note>();
+                            List<int> noteNumbers = new List<int>();
 
                             for(var kk= 0; kk < song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k].Notes.Count; kk++) {
                                 var n = song.Rehearsals[re].Measures[me].Voices[0].PlayEvents[k].Notes[kk];
                                 int lineNumber = n.Technical.StringNumber;
                                 int fret = n.Technical.Fret;
 
-                                // Unlike noteStart2 above, this includes the beats/beatType
+                                // Unlike playEventStart above, this includes the beats/beatType
                                 // factor, so note positions and chord positions use different
                                 // offset scaling.
-                                float noteStart = timeAccumuluator + beats / beatType * (playEvent.Offset / measureDuration / tempo) * scale;
-                                float noteEnd = timeAccumuluator + beats / beatType * (((float)playEvent.Offset + (float)n.Duration) / measureDuration / tempo) * scale;
+                                float noteStart = timeAccumulator + beats / beatType * (playEvent.Offset / measureDuration / tempo) * scale;
+                                float noteEnd = timeAccumulator + beats / beatType * (((float)playEvent.Offset + (float)n.Duration) / measureDuration / tempo) * scale;
 
                                 // For slurs
                                 if(n.Slur != null) {
@@ -947,7 +943,7 @@ public class GameController : MonoBehaviour {
                                 Note noteObject = Instantiate(notePrefab);
                                 noteObject.SetActive(true);
 
-                                bool noNote = true;
+                                bool pluck = true;
 
                                 // We only want to keep the first part of a tie note and ignore every other note
                                 bool hasConnectableNumber = n.Tie != null && n.Tie.Id != "";
@@ -1009,7 +1005,7 @@ public class GameController : MonoBehaviour {
                                 // 5-lineNumber is passed as the string argument, so the
                                 // stringNumber and lineNumber fields count strings from opposite
                                 // ends.
-                                noteObject.Configure(this, fret, 5-lineNumber, guitar.transform, playLine, noteStart, n, noNote);
+                                noteObject.Configure(this, fret, 5-lineNumber, guitar.transform, playLine, noteStart, n, pluck);
                                 noteObject.transform.localPosition = new Vector3(noteObject.startPos, yPosition, line.transform.localPosition.z * order - 3.0f - lineNumber);
                                 order+=0.0001f;
 
@@ -1029,16 +1025,16 @@ public class GameController : MonoBehaviour {
                                     noteObject.autoPlay = randomWeight > 25;
                                 }
 
-                                if (int.TryParse(n.Technical.LhFinger, out int lhFingrNo))
-                                    noteObject.finger = lhFingrNo;
+                                if (int.TryParse(n.Technical.LhFinger, out int leftHandFinger))
+                                    noteObject.finger = leftHandFinger;
 
                                 // A pitch-like key built from string and fret. Frets on strings
                                 // with stringNumber 4 and higher are shifted down by one. These
                                 // keys are registered with the audio controller together with the
                                 // Note objects.
-                                int num = noteObject.stringNumber*5+noteObject.fret;
+                                int noteNumber = noteObject.stringNumber*5+noteObject.fret;
                                 if(noteObject.stringNumber >= 4) {
-                                    num-=1;
+                                    noteNumber-=1;
                                 }
                                 noteObject.lineNumber = lineNumber;
                                 // Every note of a play event shares one point. For example, a
@@ -1049,8 +1045,8 @@ public class GameController : MonoBehaviour {
                                 maxScore += noteObject.scoreValue;
 
                                 noteList.Add(noteObject);
-                                _chordNotes.Add(noteObject);
-                                nNumbers.Add(num);
+                                chordNoteList.Add(noteObject);
+                                noteNumbers.Add(noteNumber);
 
                                 float start = noteStart / currentNoteSpeed;
                                 float end = noteEnd / currentNoteSpeed;
@@ -1060,16 +1056,16 @@ public class GameController : MonoBehaviour {
                                 noteObject.hideTime = end + 5;
                             }
 
-                            Note[] chordNotes = _chordNotes.ToArray();
+                            Note[] chordNotes = chordNoteList.ToArray();
                             if(chordNotes.Length >= 2) {
                                 chordNotesList.Add(chordNotes);
                             }
 
-                            audioController.RegisterNotes(nNumbers.ToArray(), chordNotes);
+                            audioController.RegisterNotes(noteNumbers.ToArray(), chordNotes);
                         }
 
                         // Accumulator is used for computing the start position of the first note in the next measure (end of last node in current measure)
-                        timeAccumuluator += beats/beatType/tempo * scale;
+                        timeAccumulator += beats/beatType/tempo * scale;
                     }
                 }
             }
@@ -1143,7 +1139,7 @@ public class GameController : MonoBehaviour {
 
     private Chord CreateChord(string name, float startPosition) {
 
-        Chord chord = Instantiate(chordPrefab) as Chord;
+        Chord chord = Instantiate(chordPrefab);
 
         chord.Configure(name, this, guitar.transform, startPosition);
 
@@ -1180,9 +1176,9 @@ public class GameController : MonoBehaviour {
 
             noteInspector = Instantiate(noteInspectorPrefab);
 
-            Vector2 d = WantedHeightAndYForNoteInspector();
-            noteInspector.SetScale(new Vector3(d.x, d.x, -3));
-            noteInspector.transform.localPosition = new Vector3(noteInspector.transform.localPosition.x, d.y, noteInspector.transform.localPosition.z);
+            Vector2 heightAndY = WantedHeightAndYForNoteInspector();
+            noteInspector.SetScale(new Vector3(heightAndY.x, heightAndY.x, -3));
+            noteInspector.transform.localPosition = new Vector3(noteInspector.transform.localPosition.x, heightAndY.y, noteInspector.transform.localPosition.z);
             noteInspectorArrow.gameObject.SetActive(true);
             noteInspector.gameObject.SetActive(false);
 
@@ -1232,7 +1228,7 @@ public class GameController : MonoBehaviour {
         elapsedSeconds = -100;
     }
 
-    private float startPLaylinePos = -1;
+    private float startPlayLinePos = -1;
 
     private int currentNoteIndex;
     private int nextNoteIndex;
@@ -1265,8 +1261,8 @@ public class GameController : MonoBehaviour {
             MoveNoteInspectorToNote(index);
         }
 
-        if(startPLaylinePos < 0) {
-            startPLaylinePos = cameraController.playLineX;
+        if(startPlayLinePos < 0) {
+            startPlayLinePos = cameraController.playLineX;
         }
     }
 
@@ -1346,9 +1342,9 @@ public class GameController : MonoBehaviour {
 
         for(var i = nextIndex; i < notes.Length; i++) {
             var currentNote = notes[i];
-            var delta =  currentNote.transform.localPosition.x;
+            var noteX =  currentNote.transform.localPosition.x;
             // Allow note diff of deltaDiff
-            if(delta < xPos + deltaDiff && delta > xPos - deltaDiff) {
+            if(noteX < xPos + deltaDiff && noteX > xPos - deltaDiff) {
                 count++;
             }
         }
@@ -1373,7 +1369,7 @@ public class GameController : MonoBehaviour {
         audioController.SetTempo(percentage);
     }
 
-    private Dictionary<int, int> prevFretIntString = new Dictionary<int, int>();
+    private Dictionary<int, int> prevFretOnString = new Dictionary<int, int>();
 
     int ScorePercentage() {
         if(notes.Length == 0) return 0;
@@ -1612,7 +1608,7 @@ public class GameController : MonoBehaviour {
 
             // The pause is subtracted so that waiting time in inspector mode is not rated as a
             // late note.
-            var _scoreType = ScoreTypeForMsFromPlayLine(msFromPlayLine - (int)(timeOffset * 1000));
+            var scoreType = ScoreTypeForMsFromPlayLine(msFromPlayLine - (int)(timeOffset * 1000));
             
             // Make not fault if note was not a success and game is in note inspector mode
             if(timeOffset > 0.5f && pauseModeFailed == false && GameInfo.gameMode == GameMode.NoteInspector) {
@@ -1630,10 +1626,10 @@ public class GameController : MonoBehaviour {
                 noteInspectorArrow.GetComponent<SpriteRenderer>().color = Color.green;
             }
 
-            UpdateScoreControllerFromScoreType(_scoreType);
+            UpdateScoreControllerFromScoreType(scoreType);
             UpdateSpecialScoreFromNote(note, true);
             correctlyPlayedNotes.Add(note);
-            cameraController.ShowHitAtIndex(note.lineNumber, TimingTextForScoreType(_scoreType), PrivariaColorUtility.GetTimingColor(_scoreType));
+            cameraController.ShowHitAtIndex(note.lineNumber, TimingTextForScoreType(scoreType), PrivariaColorUtility.GetTimingColor(scoreType));
         } else {
 
             if(showComboCounter) {
@@ -1736,8 +1732,8 @@ public class GameController : MonoBehaviour {
             break;
             case Privaria.Annotation.V1.SlurActionType.Unspecified:
                 // pull off and hammer on based on frets on the same string
-                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified && prevFretIntString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
-                    if(prevFretIntString[note.annotationNote.Technical.StringNumber] < note.annotationNote.Technical.Fret) {
+                if(note.annotationNote != null && note.annotationNote.Technical.Slur != null && note.annotationNote.Technical.Slur.Type != Privaria.Annotation.V1.SlurType.Unspecified && prevFretOnString.ContainsKey(note.annotationNote.Technical.StringNumber)) {
+                    if(prevFretOnString[note.annotationNote.Technical.StringNumber] < note.annotationNote.Technical.Fret) {
                         if(hit) scoreController.hammerOns.score += 1;
                         else scoreController.hammerOns.total += 1;
                     } else {
@@ -1760,7 +1756,7 @@ public class GameController : MonoBehaviour {
         if(note.annotationNote != null) {
             // This has to run after the slur check so that the comparison uses the earlier note's
             // fret.
-            prevFretIntString[note.annotationNote.Technical.StringNumber] = note.annotationNote.Technical.Fret;
+            prevFretOnString[note.annotationNote.Technical.StringNumber] = note.annotationNote.Technical.Fret;
         }
     }
 
@@ -1865,8 +1861,8 @@ public class GameController : MonoBehaviour {
         // at iter % 10. In the first ten frames after a restart, step is 1, so everything is
         // checked. Notes are shown one second of scrolling before they reach the right screen
         // edge.
-        const int framesPerFrame = 10;
-        int step = framesPerFrame;
+        const int framesPerSweep = 10;
+        int step = framesPerSweep;
         int o = iter;
 
         if(iter < 10) {
@@ -1874,7 +1870,7 @@ public class GameController : MonoBehaviour {
             step = 1;
         }
 
-        int n = o % framesPerFrame;
+        int n = o % framesPerSweep;
         while(n < notes.Length) {
             if(notes[n].transform.localPosition.x + notes[n].width
                 < cameraController.cameraX - screenWidth / 2) {
@@ -1891,7 +1887,7 @@ public class GameController : MonoBehaviour {
             n+=step;
         }
 
-        int b = o % framesPerFrame;
+        int b = o % framesPerSweep;
         while(b < beatIndicators.Length) {
             if(beatIndicators[b].transform.localPosition.x
                 < cameraController.cameraX - screenWidth*1) {
@@ -1926,7 +1922,7 @@ public class GameController : MonoBehaviour {
         }
 
         // This is the practice pass mark in percent.
-        float startTime = 94.99f;
+        float passMark = 94.99f;
 
         if(finishedNotes >= notes.Length && !gameIsOver) {
             PrivariaLogger.Log("GAME OVER!");
@@ -1974,7 +1970,7 @@ public class GameController : MonoBehaviour {
 
                 // The run finishes when it passes the mark, has nothing to score, or has hit 5
                 // iterations. Otherwise the scene reloads for another try.
-                if(maxScore == 0 || score >= startTime || ExercisesHandlerSingleton.Instance.iterations >= 5) {
+                if(maxScore == 0 || score >= passMark || ExercisesHandlerSingleton.Instance.iterations >= 5) {
 
                     ExercisesHandlerSingleton.Instance.iterations = 0;
                     if(GameInfo.gameMode == GameMode.Normal) {
@@ -2049,10 +2045,10 @@ public class GameController : MonoBehaviour {
                 }
                 prevMetBeatLength = beatLength;
             } else if(nextMetBeat < tp) {
-                var timeSinceLastReally = beatLength - tp % beatLength;
+                var timeToNextBeat = beatLength - tp % beatLength;
                 // Time to switch to next!
-                if(timeSinceLastReally < 0.1f*100) { // Only if close enough
-                    nextMetBeat=(tp + timeSinceLastReally);
+                if(timeToNextBeat < 0.1f*100) { // Only if close enough
+                    nextMetBeat=(tp + timeToNextBeat);
                     if(GameInfo.isMetronome) {
                         if(tp % (beatLength * tempoChange.beats) < beatLength) {
                             beatPointer.Play();
@@ -2139,7 +2135,7 @@ public class GameController : MonoBehaviour {
         }
 
         // A negative value makes the next MoveCameraToNote record the new start position.
-        startPLaylinePos = -1; // So it will update on play
+        startPlayLinePos = -1; // So it will update on play
         pauseTimeSum = 0;
         // Scores are posted before the counters below are cleared.
         PostScoreIfNeeded();
@@ -2238,7 +2234,7 @@ public class GameController : MonoBehaviour {
         }
 
         // Weight percentages based on ratio of end time and pause time
-        var effectiveDuration = (cameraController.playLineX - startPLaylinePos)/currentNoteSpeed;
+        var effectiveDuration = (cameraController.playLineX - startPlayLinePos)/currentNoteSpeed;
         var totalDuration = effectiveDuration + pauseTimeSum;
         var ratio = totalDuration/effectiveDuration;
         Dictionary<string, float> scores = new Dictionary<string, float>();
