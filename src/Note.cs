@@ -271,38 +271,38 @@ public class Note : MonoBehaviour
 
 	public void SetStartColors()
 	{
-		Color col3 = fretText.color;
-		col3.a = 1f;
-		fretText.color = col3;
+		Color col = fretText.color;
+		col.a = 1f;
+		fretText.color = col;
 
 		if (glissandoText != null)
 		{
-			col3 = glissandoText.color;
-			col3.a = 1f;
-			glissandoText.color = col3;
+			col = glissandoText.color;
+			col.a = 1f;
+			glissandoText.color = col;
 		}
 
 		if (slurText != null)
 		{
-			col3 = slurText.color;
-			col3.a = 1f;
-			slurText.color = col3;
+			col = slurText.color;
+			col.a = 1f;
+			slurText.color = col;
 		}
 
 		if (strokeDirection != null)
 		{
-			SpriteRenderer a = strokeDirection.GetComponent<SpriteRenderer>();
-			col3 = a.color;
-			col3.a = 1f;
-			a.color = col3;
+			SpriteRenderer sr = strokeDirection.GetComponent<SpriteRenderer>();
+			col = sr.color;
+			col.a = 1f;
+			sr.color = col;
 		}
 
 		if (pitchPoint != null)
 		{
-			SpriteRenderer a = pitchPoint.GetComponent<SpriteRenderer>();
-			col3 = a.color;
-			col3.a = 1f;
-			a.color = col3;
+			SpriteRenderer sr = pitchPoint.GetComponent<SpriteRenderer>();
+			col = sr.color;
+			col.a = 1f;
+			sr.color = col;
 		}
 	}
 
@@ -361,8 +361,8 @@ public class Note : MonoBehaviour
 		slurScale = slur.transform.localScale;
 		slurWidth = w;
 		spriteZeroScaleX = sprites[0].transform.localScale.x;
-		float scaleScale = slurWidth / slur.GetComponent<SpriteRenderer>().bounds.size.x;
-		slurScale.x = (slurScale.x * scaleScale) / spriteZeroScaleX;
+		float widthRatio = slurWidth / slur.GetComponent<SpriteRenderer>().bounds.size.x;
+		slurScale.x = (slurScale.x * widthRatio) / spriteZeroScaleX;
 		slur.transform.localScale = slurScale;
 	}
 
@@ -404,9 +404,9 @@ public class Note : MonoBehaviour
 				zeropoint = slur.transform.localPosition;
 				zeropoint.x -= slurWidth / 2;
 				slur.transform.localPosition = zeropoint;
-				Vector3 slurcalesize = slur.transform.localScale;
-				slurcalesize.x = slurWidth / slur.GetComponent<SpriteRenderer>().size.x;
-				slur.transform.localScale = slurcalesize;
+				Vector3 slurLocalScale = slur.transform.localScale;
+				slurLocalScale.x = slurWidth / slur.GetComponent<SpriteRenderer>().size.x;
+				slur.transform.localScale = slurLocalScale;
 				slur.transform.SetParent(transform);
 			}
 			else
@@ -476,7 +476,7 @@ public class Note : MonoBehaviour
 			if (annotationNote.Technical.LhFinger.Equals("0"))
 				annotationNote.Technical.LhFinger = "";
 			lhFingerText.text = annotationNote.Technical.LhFinger;
-			bool hasLatinString = true;
+			bool hasRhFinger = true;
 			// With an Empty stroke direction, the marker shows the right-hand finger at a height
 			// set per finger letter.
 			if (annotationNote.Technical.StrokeDirection == Privaria.Annotation.V1.StrokeDirection.Unspecified)
@@ -528,13 +528,13 @@ public class Note : MonoBehaviour
 						strokeDirection.transform.localScale = fingerLocalScale;
 						break;
 					default:
-						hasLatinString = false;
+						hasRhFinger = false;
 						break;
 				}
 			}
 			// The marker is destroyed only when there is no up or down stroke and an Empty
 			// direction has no recognised finger. Any other direction keeps it, inactive.
-			if (!hasStroke && !hasLatinString)
+			if (!hasStroke && !hasRhFinger)
 			{
 				Destroy(strokeDirection.gameObject);
 				strokeDirection = null;
@@ -627,14 +627,14 @@ public class Note : MonoBehaviour
 				}
 			}
 
-			foreach (Tie note in addedTies)
+			foreach (Tie tie in addedTies)
 			{
-				float posX = note.xPos / transform.localScale.x;
-				float noteLength = note.width / transform.localScale.x;
-				if (note.note.Technical.PitchShift != null)
+				float posX = tie.xPos / transform.localScale.x;
+				float noteLength = tie.width / transform.localScale.x;
+				if (tie.note.Technical.PitchShift != null)
 				{
 					hasPitchLine = true;
-					if (note.note.Technical.PitchShift.Type == Privaria.Annotation.V1.PitchShiftType.Vibrato)
+					if (tie.note.Technical.PitchShift.Type == Privaria.Annotation.V1.PitchShiftType.Vibrato)
 					{
 						int pointCount = 0;
 						for (float i = 0; i < noteLength; i += 0.55f)
@@ -648,13 +648,13 @@ public class Note : MonoBehaviour
 					}
 					else
 					{
-						for (int i = 0; i < note.note.Technical.PitchShift.Points.Count; i++)
+						for (int i = 0; i < tie.note.Technical.PitchShift.Points.Count; i++)
 						{
 							showPitchPoint = true;
-							float diff = UnityEngine.Mathf.Log10(note.note.Technical.PitchShift.Points[i].Pitch / 10f + 10) - 1;
+							float diff = UnityEngine.Mathf.Log10(tie.note.Technical.PitchShift.Points[i].Pitch / 10f + 10) - 1;
 							// Tie bend points are offset by the tie's own start, so each tie's
 							// shape sits under that tie.
-							points.Add(new Vector3(posX + noteLength * note.note.Technical.PitchShift.Points[i].Time / 60f, diff * 10));
+							points.Add(new Vector3(posX + noteLength * tie.note.Technical.PitchShift.Points[i].Time / 60f, diff * 10));
 						}
 					}
 				}
@@ -1009,8 +1009,8 @@ public class Note : MonoBehaviour
 			// (4) if present, then piece 3, then piece 0. Any overflow is carried to the next
 			// piece. For example, a body of 0.5 and head of 0.69 with 0.7 consumed become 0 and
 			// 0.49.
-			float widthFixed = animateStartWidth - width;
-			spriteWidths[1] -= widthFixed;
+			float passedWidth = animateStartWidth - width;
+			spriteWidths[1] -= passedWidth;
 			float movement = 0;
 			if (spriteWidths[1] < 0)
 			{
@@ -1048,16 +1048,16 @@ public class Note : MonoBehaviour
 			}
 
 			TransformSprites(spriteWidths);
-			float totalSpriteWidht = 0;
+			float totalSpriteWidth = 0;
 			for (int i = 0; i < sprites.Length; i++)
 			{
-				totalSpriteWidht += sprites[i].GetComponent<SpriteRenderer>().bounds.size.x;
+				totalSpriteWidth += sprites[i].GetComponent<SpriteRenderer>().bounds.size.x;
 			}
 
 			if (pitchLine != null)
 			{
 				LineRenderer pitchRenderer = pitchLine.GetComponent<LineRenderer>();
-				float coveredWidth = widthFixed / transform.localScale.x;
+				float coveredWidth = passedWidth / transform.localScale.x;
 				List<Vector3> points = new List<Vector3>();
 				for (int i = 0; i < pitchRenderer.positionCount - 1; i++)
 				{
@@ -1111,11 +1111,11 @@ public class Note : MonoBehaviour
 			// Positions are in local units, so world widths are divided by the note's x scale.
 			float newWidthTranslated = newWidth / transform.localScale.x;
 			float spriteWidth = sprites[i].GetComponent<SpriteRenderer>().bounds.size.x;
-			float heightScaling = 0;
+			float widthScaling = 0;
 			if (spriteWidth > 0)
-				heightScaling = newWidth / spriteWidth;
+				widthScaling = newWidth / spriteWidth;
 			Vector3 localScale = sprites[i].transform.localScale;
-			localScale.x = localScale.x * heightScaling;
+			localScale.x = localScale.x * widthScaling;
 			Vector3 localPos = sprites[i].transform.localPosition;
 			localPos.x = x + newWidthTranslated / 2;
 			sprites[i].transform.localScale = localScale;
@@ -1128,12 +1128,12 @@ public class Note : MonoBehaviour
 
 	void CalculateTotalWidth()
 	{
-		float totw = 0;
+		float widthSum = 0;
 		foreach (GameObject s in sprites)
 		{
-			totw += s.GetComponent<SpriteRenderer>().bounds.size.x;
+			widthSum += s.GetComponent<SpriteRenderer>().bounds.size.x;
 		}
-		totalWidth = totw;
+		totalWidth = widthSum;
 	}
 
 	void UpdateTextPosition(Vector3 position)
@@ -1185,8 +1185,8 @@ public class Note : MonoBehaviour
 			// Remaining width on the play line. It starts at the full width, because
 			// animateStartDistance cancels the gap at the hit.
 			float newWidth = firstWidth + glissandoEndWidth + addedTieWidth - dist + animateStartDistance;
-			float startingTone = 0.1f;
-			float toneDifference = annotationNote.Pitch.PitchNumber;
+			float minRemainingWidth = 0.1f;
+			float expectedPitch = annotationNote.Pitch.PitchNumber;
 
 			//glissando calculations
 			if (!failed && glissandoEndWidth > 0 && glissandoText.text != "")
@@ -1206,12 +1206,12 @@ public class Note : MonoBehaviour
 			}
 			if (glissandoRatio > 0)
 			{
-				toneDifference += glissandoRatio * (annotationGlissandoNote.Pitch.PitchNumber - annotationNote.Pitch.PitchNumber);
+				expectedPitch += glissandoRatio * (annotationGlissandoNote.Pitch.PitchNumber - annotationNote.Pitch.PitchNumber);
 			}
 
-			// startingTone is a width threshold here. Once 0.1 or less remains, the note is marked
+			// minRemainingWidth is a width threshold here. Once 0.1 or less remains, the note is marked
 			// failed and made transparent, which ends the pitch checks.
-			if (newWidth > startingTone)
+			if (newWidth > minRemainingWidth)
 			{
 				if (!failed)
 				{
@@ -1228,12 +1228,12 @@ public class Note : MonoBehaviour
 			float pitchMargin = 0.7f;
 			// The accepted pitch window is ±3.7 at ratio 0 and narrows to ±0.7 at ratio 1. At
 			// ratio 0.5 it is ±2.2 around the expected pitch.
-			float minmargin = toneDifference - pitchMargin - 3 * (1 - glissandoRatio);
-			float maxmargin = toneDifference + pitchMargin + 3 * (1 - glissandoRatio);
-			float closest = gameController.audioController.getClosestActiveNote(toneDifference);
+			float minPitch = expectedPitch - pitchMargin - 3 * (1 - glissandoRatio);
+			float maxPitch = expectedPitch + pitchMargin + 3 * (1 - glissandoRatio);
+			float closest = gameController.audioController.getClosestActiveNote(expectedPitch);
 			if (!failed)
 			{
-				if (closest > minmargin && closest < maxmargin)
+				if (closest > minPitch && closest < maxPitch)
 				{
 					prevSuccessPitch = closest;
 					pitchMissCount = 0;
@@ -1258,7 +1258,7 @@ public class Note : MonoBehaviour
 					}
 				}
 
-				float pitchDifference = closest - toneDifference;
+				float pitchDifference = closest - expectedPitch;
 				// Compresses the pitch error for display. An error of 0 gives 0, and an error of 1
 				// gives (log10(20) - 1) * 2 ≈ 0.60. The sign is restored afterwards.
 				float bendDifference = UnityEngine.Mathf.Log10(UnityEngine.Mathf.Abs(pitchDifference) * 10 + 10) - 1;
@@ -1471,12 +1471,12 @@ public class Note : MonoBehaviour
 		animateStartTime = gameController.elapsedGameTime;
 		RemoveFingerings();
 		lhFingerText.text = "";
-		float playTimeTmp = playTime;
-		if (playTimeTmp < 0)
-			playTimeTmp = -playTimeTmp;
-		float t = (playTimeTmp / playTimeMargin) / 1.5f;
+		float absPlayTime = playTime;
+		if (absPlayTime < 0)
+			absPlayTime = -absPlayTime;
+		float t = (absPlayTime / playTimeMargin) / 1.5f;
 		// A perfectly timed hit gives 0.99. A hit 0.05 s off gives 0.99 - 0.5 / 5 = 0.89.
-		fadeFactor = 0.99f - ((playTimeTmp / playTimeMargin) / 5f);
+		fadeFactor = 0.99f - ((absPlayTime / playTimeMargin) / 5f);
 		fretText.text = "";
 		fingerText.text = "";
 		animateStartDistance = DistanceFromPlayLine();
@@ -1491,12 +1491,12 @@ public class Note : MonoBehaviour
 
 	float GetWidthFromSprites(GameObject[] components)
 	{
-		float tw = 0;
+		float widthSum = 0;
 		foreach (GameObject c in components)
 		{
-			tw += c.GetComponent<SpriteRenderer>().bounds.size.x;
+			widthSum += c.GetComponent<SpriteRenderer>().bounds.size.x;
 		}
-		return tw;
+		return widthSum;
 	}
 
 	public void fadeAway(float amount)
