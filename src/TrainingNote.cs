@@ -34,11 +34,11 @@ public class TrainingNote : MonoBehaviour
         // size.
         fillCircle.transform.SetParent(this.transform);
 
-        float width_ = GetComponent<SpriteRenderer>().bounds.size.x;
+        float spriteWidth = GetComponent<SpriteRenderer>().bounds.size.x;
         // Leaves a border of one tenth of the note height; width 2 and height 1 gives 1.9/2 =
         // 0.95.
-        float width2_ = (width_ - GetComponent<SpriteRenderer>().bounds.size.y * 0.1f) / width_;
-        fillCircle.transform.localScale = new Vector3(width2_, 0.9f, 1f);
+        float fillScaleX = (spriteWidth - GetComponent<SpriteRenderer>().bounds.size.y * 0.1f) / spriteWidth;
+        fillCircle.transform.localScale = new Vector3(fillScaleX, 0.9f, 1f);
 
         textMesh.transform.SetParent(this.transform);
     }
