@@ -82,21 +82,21 @@ public class OldTunerNote : MonoBehaviour
 
     public void SetHeight(float height)
     {
-        float deltaHeight = height / this.height;
+        float heightScale = height / this.height;
 
         foreach (GameObject sprite in sprites)
         {
             Vector3 localScale = sprite.transform.localScale;
-            localScale.y = localScale.y * deltaHeight;
+            localScale.y = localScale.y * heightScale;
             sprite.transform.localScale = localScale;
         }
     }
 
     public void SetHeightScaled(float height)
     {
-        float SpriteHeight = this.height;
+        float spriteHeight = this.height;
         Vector3 scale = transform.localScale;
-        float factor = scale.y / SpriteHeight;
+        float factor = scale.y / spriteHeight;
 
         // Scale the ball with the buttons
         scale.y = height * factor;
