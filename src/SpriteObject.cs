@@ -113,9 +113,9 @@ public class SpriteObject : MonoBehaviour
         float deltaHeight = height - spriteHeight;
         float newHeight = spriteHeight + deltaHeight * scale;
         float newScale = newHeight / spriteHeight;
-        Vector3 cellLocalScale = this.localScale;
-        cellLocalScale.y = cellLocalScale.y * newScale;
-        this.localScale = cellLocalScale;
+        Vector3 localScale = this.localScale;
+        localScale.y = localScale.y * newScale;
+        this.localScale = localScale;
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class SpriteObject : MonoBehaviour
         localPosition.y = y;
         this.localPosition = localPosition;
     }
-    public void SetLocalZPosiiton(float z)
+    public void SetLocalZPosition(float z)
     {
         Vector3 localPosition = transform.localPosition;
         localPosition.z = z;
