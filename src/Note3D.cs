@@ -140,8 +140,7 @@ public class Note3D : MonoBehaviour
     {
         // Accessing .material gives this note its own material copy, so colors don't spread to
         // other notes.
-        var renderer = this.gameObject.GetComponent<Renderer>();
-        renderer.material.color = color;
+        this.gameObject.GetComponent<Renderer>().material.color = color;
     }
 
     Color GetCircleColor()
