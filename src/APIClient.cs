@@ -35,13 +35,13 @@ public class APIClient
         // spin the calling thread until then.
         var www1 = new WWW(allAnnotationsPath);
         var www2 = new WWW(listSongsResponsePath);
-        var www3 = new WWW(findRecommendedExcercisePaths);
+        var www3 = new WWW(findRecommendedExercisesPath);
         while (!www1.isDone) { }
         while (!www2.isDone) { }
         while (!www3.isDone) { }
         allAnnotations = Privaria.Gateway.V1.AnnotationList.Parser.ParseFrom(www1.bytes);
         listSongsResponse = Privaria.Gateway.V1.ListSongsResponse.Parser.ParseFrom(www2.bytes);
-        findRecommendedExcercisesResponse = Privaria.Gateway.V1.FindRecommendedExercisesResponse.Parser.ParseFrom(www3.bytes);
+        findRecommendedExercisesResponse = Privaria.Gateway.V1.FindRecommendedExercisesResponse.Parser.ParseFrom(www3.bytes);
 
         // tip id - dependency id
         string[] linksForward = {
@@ -66,8 +66,8 @@ public class APIClient
         foreach (var item in linksForward)
         {
             // Dictionary.Add throws on a duplicate, so each id may appear only once in the list.
-            linkedTooltipEcercises.Add(item, item + "_plectrum");
-            linkedTooltipEcercises.Add(item + "_plectrum", item);
+            linkedTooltipExercises.Add(item, item + "_plectrum");
+            linkedTooltipExercises.Add(item + "_plectrum", item);
         }
 
         addTutorialAnnotationInfo("song.9.annotation.0", TutorialInfo.TutorialSkillLevel.NeverPlayed, TutorialInfo.TutorialGuitarStyle.Fingerstyle);
@@ -286,7 +286,7 @@ public class APIClient
 
     private Privaria.Gateway.V1.AnnotationList allAnnotations = null;
     private Privaria.Gateway.V1.ListSongsResponse listSongsResponse = null;
-    private Privaria.Gateway.V1.FindRecommendedExercisesResponse findRecommendedExcercisesResponse = null;
+    private Privaria.Gateway.V1.FindRecommendedExercisesResponse findRecommendedExercisesResponse = null;
 
     private Privaria.Gateway.V1.Song AddUserDataToSong(Privaria.Gateway.V1.Song song)
     {
@@ -393,7 +393,7 @@ public class APIClient
     Privaria.Gateway.V1.Exercise SwitchToToolTipIfNeeded(Privaria.Gateway.V1.Exercise e) {
         foreach (var item in e.Task.ExerciseDependencyIds)
         {
-            foreach (var ex in findRecommendedExcercisesResponse.Exercises)
+            foreach (var ex in findRecommendedExercisesResponse.Exercises)
             {
                 if (ex.Id == item)
                 {
@@ -438,9 +438,9 @@ public class APIClient
 
         Privaria.Gateway.V1.Exercise responseExercise = null;
         Privaria.Gateway.V1.Exercise fallbackExercise = null;
-        int fallbackScore = 50;
+        int fallbackTempo = 50;
 
-        foreach (var ex in findRecommendedExcercisesResponse.Exercises)
+        foreach (var ex in findRecommendedExercisesResponse.Exercises)
         {
             if (ex.Task == null || ex.Task.AnnotationRange.AnnotationId != goalAnnotationId)
             {
@@ -454,7 +454,7 @@ public class APIClient
             fallbackExercise = exercise;
             // The fallback tempo is the stored tempo but at least 30. Later it gets +3, capped at
             // 100.
-            fallbackScore = userFingerstyleTempo < 30 ? 30 : userFingerstyleTempo;
+            fallbackTempo = userFingerstyleTempo < 30 ? 30 : userFingerstyleTempo;
 
             if (userFingerstyleScore <= 94)
             {
@@ -487,10 +487,10 @@ public class APIClient
                     foreach (var childTag in exercise.ChildTags)
                     {
                         hasChilds = true;
-                        int childTag_int = getIntFromString(PlayerPrefs.GetString("e_r_t_t:" + childTag));
-                        if (minChildTempo > childTag_int)
+                        int childTagTempo = getIntFromString(PlayerPrefs.GetString("e_r_t_t:" + childTag));
+                        if (minChildTempo > childTagTempo)
                         {
-                            minChildTempo = childTag_int;
+                            minChildTempo = childTagTempo;
                         }
                     }
                     if (!hasChilds)
@@ -510,7 +510,7 @@ public class APIClient
         if (responseExercise == null && fallbackExercise != null)
         {
             responseExercise = fallbackExercise;
-            responseExercise.Tempo = fallbackScore + 3;
+            responseExercise.Tempo = fallbackTempo + 3;
             if (responseExercise.Tempo > 100)
             {
                 responseExercise.Tempo = 100;
@@ -540,23 +540,23 @@ public class APIClient
         completed.Invoke(response);
     }
 
-    Dictionary<string, string> linkedTooltipEcercises = new Dictionary<string, string>();
+    Dictionary<string, string> linkedTooltipExercises = new Dictionary<string, string>();
 
     /// <summary>
     /// Records a pass, meaning a result of 94 or more, for the exercise and its fingerstyle or
-    /// plectrum twin listed in linkedTooltipEcercises. Results below 94 are not stored.
+    /// plectrum twin listed in linkedTooltipExercises. Results below 94 are not stored.
     /// </summary>
     public void CreateExerciseResult(Privaria.Gateway.V1.CreateExerciseResultRequest req, Action<Privaria.Gateway.V1.ExerciseResult> completed, Action<Exception> failure)
     {
         List<string> exIds = new List<string>();
         exIds.Add(req.ExerciseId);
-        if (linkedTooltipEcercises.ContainsKey(req.ExerciseId))
+        if (linkedTooltipExercises.ContainsKey(req.ExerciseId))
         {
-            exIds.Add(linkedTooltipEcercises[req.ExerciseId]);
+            exIds.Add(linkedTooltipExercises[req.ExerciseId]);
         }
 
         bool tooltipReported = false;
-        foreach (var ex in findRecommendedExcercisesResponse.Exercises)
+        foreach (var ex in findRecommendedExercisesResponse.Exercises)
         {
             if (!exIds.Contains(ex.Id))
             {
@@ -640,7 +640,7 @@ public class APIClient
 
     private static int prevCompletedMaxLen = 4;
 
-    private List<Privaria.Gateway.V1.AnnotationRange> prevCopleteds = new List<Privaria.Gateway.V1.AnnotationRange>();
+    private List<Privaria.Gateway.V1.AnnotationRange> prevCompleteds = new List<Privaria.Gateway.V1.AnnotationRange>();
 
     private bool endsAtSameIndex(Privaria.Gateway.V1.AnnotationRange a, Privaria.Gateway.V1.AnnotationRange b)
     {
@@ -813,7 +813,7 @@ public class APIClient
 
     private static string allAnnotationsPath = GameInfo.GetSongsListPath() + "/allAnnotations.pbdata";
     private static string listSongsResponsePath = GameInfo.GetSongsListPath() + "/listSongs2.pbdata";
-    private static string findRecommendedExcercisePaths = GameInfo.GetSongsListPath() + "/allExercises.pbdata";
+    private static string findRecommendedExercisesPath = GameInfo.GetSongsListPath() + "/allExercises.pbdata";
 
 
     /// <summary>
@@ -906,10 +906,10 @@ public class APIClient
 
     /// <summary>
     /// Returns a tempo percentage for the range ar, together with a copy of ar whose end is moved
-    /// to where maxPLayevents play events were counted. Without stored scores for the annotation it
+    /// to where maxPlayEvents play events were counted. Without stored scores for the annotation it
     /// returns 100 and the range unchanged.
     /// </summary>
-    private (int, Privaria.Gateway.V1.AnnotationRange) GetTempoForAnnotationRange(Rehearsal rehearsal, Privaria.Gateway.V1.AnnotationRange ar, int maxPLayevents = 10000000)
+    private (int, Privaria.Gateway.V1.AnnotationRange) GetTempoForAnnotationRange(Rehearsal rehearsal, Privaria.Gateway.V1.AnnotationRange ar, int maxPlayEvents = 10000000)
     {
         Privaria.Gateway.V1.AnnotationRange completeRange = ar.Clone();
         if (!annotationNoteScores.ContainsKey(ar.AnnotationId))
@@ -974,7 +974,7 @@ public class APIClient
                                 playeventsConcat += 1;
                             }
 
-                            if (playeventsConcat >= maxPLayevents)
+                            if (playeventsConcat >= maxPlayEvents)
                             {
                                 break;
                             }
@@ -985,7 +985,7 @@ public class APIClient
             }
             // Records the measure and event index where the cap was reached; completeRange then
             // ends there instead of at ar's end.
-            if (playeventsConcat >= maxPLayevents)
+            if (playeventsConcat >= maxPlayEvents)
             {
                 completeRange.M2 = mi;
                 completeRange.P2 = pi;
@@ -1022,21 +1022,21 @@ public class APIClient
         {
             return completeRange.Clone();
         }
-        // prevCopleteds holds the end points of the last four failed ranges. A repeated failure at
+        // prevCompleteds holds the end points of the last four failed ranges. A repeated failure at
         // the same end narrows practice to the single event before that end.
         if (!isSuccess)
         {
-            foreach (var prevCompleted in prevCopleteds)
+            foreach (var prevCompleted in prevCompleteds)
             {
                 if (endsAtSameIndex(completed, prevCompleted))
                 {
                     return getRangeStartingFromJustBeforeEndIndex(rehearsal, completed);
                 }
             }
-            prevCopleteds.Add(completed);
-            if (prevCopleteds.Count > prevCompletedMaxLen)
+            prevCompleteds.Add(completed);
+            if (prevCompleteds.Count > prevCompletedMaxLen)
             {
-                prevCopleteds.RemoveAt(0);
+                prevCompleteds.RemoveAt(0);
             }
         }
 
@@ -1094,10 +1094,10 @@ public class APIClient
     /// Returns the index of the rehearsal with the lowest mean play-event score, meaning the
     /// weakest one. With no scores at all, it falls back to 0.
     /// </summary>
-    private int selectRehearsalForExercise(RepeatedField<Rehearsal> rehearsals, string annotaionId)
+    private int selectRehearsalForExercise(RepeatedField<Rehearsal> rehearsals, string annotationId)
     {
         Dictionary<int, (float, int)> rehearsalScores = new Dictionary<int, (float, int)>();
-        var scores = getNoteScores(rehearsals.ToArray(), annotaionId);
+        var scores = getNoteScores(rehearsals.ToArray(), annotationId);
         foreach (var item in scores)
         {
             (float, int) rhi;
@@ -1131,7 +1131,7 @@ public class APIClient
     }
 
     private string prevAnnotation = "";
-    private int prevRhearsal = -1;
+    private int prevRehearsal = -1;
     private int rehearsalFailures = 0;
     private string[] basicTooltipsFingerstyle = {
         "exercise.one_note_e",
@@ -1166,7 +1166,7 @@ public class APIClient
     /// pull-off, and chord tooltips when the rehearsal contains glissandi, slurs, or events with
     /// several new notes.
     /// </summary>
-    private string[] getTooltipDependencies(Rehearsal rehearsal, string annotationId, bool isPLectrum)
+    private string[] getTooltipDependencies(Rehearsal rehearsal, string annotationId, bool isPlectrum)
     {
         Dictionary<String, bool> concatNonTies = new Dictionary<string, bool>();
         Dictionary<string, bool> concatRes = new Dictionary<string, bool>();
@@ -1175,7 +1175,7 @@ public class APIClient
 
         string tipsPostfix = "";
         string[] basicTips = basicTooltipsFingerstyle;
-        if (isPLectrum)
+        if (isPlectrum)
         {
             basicTips = basicTooltipsPlectrum;
             tipsPostfix = "_plectrum";
@@ -1425,15 +1425,15 @@ public class APIClient
         int toIndex = playedRange.fromIndex;
         int fromIndex = playedRange.toIndex + 1;
         int expectedTempo = Math.Min(playedRange.tempo + 10, 100);
-        int minRewearsalIndex = 0;
-        for (minRewearsalIndex = 0; minRewearsalIndex < completedRehearsals.Length; minRewearsalIndex += 1)
+        int minRehearsalIndex = 0;
+        for (minRehearsalIndex = 0; minRehearsalIndex < completedRehearsals.Length; minRehearsalIndex += 1)
         {
-            if (completedRehearsals[minRewearsalIndex].index != minRewearsalIndex)
+            if (completedRehearsals[minRehearsalIndex].index != minRehearsalIndex)
             {
                 break;
             }
         }
-        if (minRewearsalIndex <= fromIndex)
+        if (minRehearsalIndex <= fromIndex)
         {
             return null;
         }
@@ -1489,39 +1489,39 @@ public class APIClient
         // Switching goal forgets the rehearsal in progress, so a new rehearsal is selected.
         if (prevAnnotation != goalAnnotationId)
         {
-            prevRhearsal = -1;
+            prevRehearsal = -1;
             prevAnnotation = goalAnnotationId;
         }
 
         LoadAnnotationScoresIfEmpty(goalAnnotationId);
 
-        int rehearsalIndex = prevRhearsal;
-        Privaria.Gateway.V1.AnnotationRange unqievuv = null;
+        int rehearsalIndex = prevRehearsal;
+        Privaria.Gateway.V1.AnnotationRange completeRange = null;
         if (rehearsalIndex >= 0)
         {
-            unqievuv = getCompleteRangeForRehearsal(goalAnnotation.Inline.Rehearsals[rehearsalIndex]);
-            unqievuv.R1 = rehearsalIndex;
-            unqievuv.R2 = rehearsalIndex;
+            completeRange = getCompleteRangeForRehearsal(goalAnnotation.Inline.Rehearsals[rehearsalIndex]);
+            completeRange.R1 = rehearsalIndex;
+            completeRange.R2 = rehearsalIndex;
         }
 
         // if completd waas not fully successssfull
-        if (unqievuv == null || (allPassed && startsAtSameIndex(unqievuv, result) && endsAtSameIndex(unqievuv, result)))
+        if (completeRange == null || (allPassed && startsAtSameIndex(completeRange, result) && endsAtSameIndex(completeRange, result)))
         {
             rehearsalIndex = selectRehearsalForExercise(goalAnnotation.Inline.Rehearsals, goalAnnotationId);
         }
         // On a rehearsal change the failure count and the last result are cleared, so the new
         // rehearsal starts from its full range.
-        if (rehearsalIndex != prevRhearsal)
+        if (rehearsalIndex != prevRehearsal)
         {
             rehearsalFailures = 0;
             result = null;
             allPassed = false;
         }
-        prevRhearsal = rehearsalIndex;
-        unqievuv = getCompleteRangeForRehearsal(goalAnnotation.Inline.Rehearsals[rehearsalIndex]);
+        prevRehearsal = rehearsalIndex;
+        completeRange = getCompleteRangeForRehearsal(goalAnnotation.Inline.Rehearsals[rehearsalIndex]);
         Privaria.Gateway.V1.AnnotationRange response = null;
-        unqievuv.R1 = rehearsalIndex;
-        unqievuv.R2 = rehearsalIndex;
+        completeRange.R1 = rehearsalIndex;
+        completeRange.R2 = rehearsalIndex;
         if (result != null)
         {
             // Each failure adds 1 while the count is 15 or less, so it tops out at 16. A pass, or
@@ -1539,12 +1539,12 @@ public class APIClient
                 }
             }
 
-            response = nextTraverse(goalAnnotation.Inline.Rehearsals[rehearsalIndex], result, unqievuv, allPassed);
+            response = nextTraverse(goalAnnotation.Inline.Rehearsals[rehearsalIndex], result, completeRange, allPassed);
         }
         else
         {
             // return first noteplayevene
-            response = unqievuv;
+            response = completeRange;
         }
         response.R1 = rehearsalIndex;
         response.R2 = rehearsalIndex;
