@@ -534,8 +534,7 @@ public class APIClient
 
         foreach (var item in listSongsResponse.Songs)
         {
-            var songCurrent = item.Clone();
-            response.Songs.Add(AddUserDataToSong(songCurrent));
+            response.Songs.Add(AddUserDataToSong(item.Clone()));
         }
         completed.Invoke(response);
     }

@@ -524,7 +524,7 @@ public class ExercisesHandler
                     // is kept at 20 or more.
                     if (currentExercise.exercise.Tempo > 0)
                     {
-                        currentTempo = (int)currentExercise.exercise.Tempo;
+                        currentTempo = currentExercise.exercise.Tempo;
                         PrivariaLogger.Log("TEMPO: " + currentTempo);
                     }
                     else if (currentExercise.exercise.Task.AnnotationRange != null &&

@@ -71,8 +71,7 @@ public class NotificationsManager : MonoBehaviour
         sharedManager = this.gameObject.AddComponent<GameNotificationsManager>();
         // Android channel the reminders are posted to; the arguments are an id, a name and a
         // description.
-        var androidNotificationChannel = new GameNotificationChannel("com.velvonex.timbro", "Timbro Notification Channel", "Timbro Notifications");
-        sharedManager.Initialize(androidNotificationChannel);
+        sharedManager.Initialize(new GameNotificationChannel("com.velvonex.timbro", "Timbro Notification Channel", "Timbro Notifications"));
     }
 
     public IEnumerator AskForNotificationsPermissionIfNeeded()
@@ -99,8 +98,7 @@ public class NotificationsManager : MonoBehaviour
         notification.SmallIcon = "small_notification_icon";
         notification.LargeIcon = "large_notification_icon";
 
-        var scheduled = ScheduleNotification(notification);
-        if (scheduled)
+        if (ScheduleNotification(notification))
         {
             PrivariaFirebase.LogEvent("push_notification_schedule", "type", "tutorial");
         }
@@ -119,8 +117,7 @@ public class NotificationsManager : MonoBehaviour
         notification.SmallIcon = "small_notification_icon";
         notification.LargeIcon = "large_notification_icon";
 
-        var scheduled = ScheduleNotification(notification);
-        if (scheduled)
+        if (ScheduleNotification(notification))
         {
             PrivariaFirebase.LogEvent("push_notification_schedule", "type", "idle");
         }
@@ -165,8 +162,7 @@ public class NotificationsManager : MonoBehaviour
     /// </summary>
     public DateTime CalculateNotificationFireDate(DateTime time)
     {
-        var baseTime = new DateTime(time.Year, time.Month, time.Day, 18, 0, 0);
-        return baseTime.AddDays(1);
+        return new DateTime(time.Year, time.Month, time.Day, 18, 0, 0).AddDays(1);
     }
 
     /// <summary>
