@@ -134,7 +134,7 @@ public class ExercisesHandler
     public void GetCurrentGoalSong(Action completed, Action<Exception> failed)
     {
         // First get current goal song
-        APICientSingleton.Instance.GetUserGoal(
+        APIClientSingleton.Instance.GetUserGoal(
             new GetUserGoalRequest(),
         (r) =>
         {
@@ -160,7 +160,7 @@ public class ExercisesHandler
             SongId = songId,
             AnnotationId = annotationId
         };
-        APICientSingleton.Instance.SetUserGoal(
+        APIClientSingleton.Instance.SetUserGoal(
             req,
         (r) =>
         {
@@ -179,7 +179,7 @@ public class ExercisesHandler
         PrivariaLogger.Log("Getting current song");
         GetSongRequest req = new GetSongRequest { SongId = songId };
 
-        APICientSingleton.Instance.GetSong(req,
+        APIClientSingleton.Instance.GetSong(req,
             (song) =>
             {
                 currentSong = song;
@@ -293,7 +293,7 @@ public class ExercisesHandler
             Tempo = currentTempo,
         };
         // The result is sent without waiting, and a failed upload is dropped silently.
-        APICientSingleton.Instance.CreateExerciseResult(req, (r) =>
+        APIClientSingleton.Instance.CreateExerciseResult(req, (r) =>
         {
 
         }, (e) => { });
@@ -311,7 +311,7 @@ public class ExercisesHandler
             AnnotationResult = result,
             SongId = songId
         };
-        APICientSingleton.Instance.CreateSongResult(req,
+        APIClientSingleton.Instance.CreateSongResult(req,
             (r) =>
             {
                 // The local best score is raised only after the server has accepted the song
@@ -333,7 +333,7 @@ public class ExercisesHandler
         sw.Start();
         var exercisesList = new List<ExerciseInfo>();
 
-        APICientSingleton.Instance.FindRecommendedExercises(
+        APIClientSingleton.Instance.FindRecommendedExercises(
             req: new FindRecommendedExercisesRequest { },
             completed: (r) =>
             {
@@ -344,7 +344,7 @@ public class ExercisesHandler
                 PrivariaLogger.Log("Got exercises: " + r.Exercises.Count + " took: " + sw.ElapsedMilliseconds + "ms");
                 // The server response r is only used for logging; the exercise itself comes from
                 // NextExercise.
-                Exercise exercise = APICientSingleton.Instance.NextExercise(resultRange, isSuccess);
+                Exercise exercise = APIClientSingleton.Instance.NextExercise(resultRange, isSuccess);
                 AnnotationRange annotationRange = null;
                 if (exercise.Task != null)
                 {
@@ -360,7 +360,7 @@ public class ExercisesHandler
                 }
                 BatchGetAnnotationsRequest req = new BatchGetAnnotationsRequest();
                 req.AnnotationIds.Add(annotationIds);
-                APICientSingleton.Instance.BatchGetAnnotation(req,
+                APIClientSingleton.Instance.BatchGetAnnotation(req,
                     (resp) =>
                     {
                         foreach (AnnotationResponse annotationResponse in resp.Results)

@@ -1519,7 +1519,7 @@ public class GameController : MonoBehaviour {
                 PrivariaFirebase.LogEvent("game_finished_playing", "annotation_id", GameInfo.selectedSong.selectedAnnotation.Id);
 
                 if(GameInfo.isPracticeMode == false) {
-                    APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+                    APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
                 }
                 noteScores.Clear();
 
@@ -2121,7 +2121,7 @@ public class GameController : MonoBehaviour {
 
     public void ReloadGame() {
         if(GameInfo.isPracticeMode == false) {
-            APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+            APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
             noteScores.Clear();
         }
 
@@ -2134,7 +2134,7 @@ public class GameController : MonoBehaviour {
 
     public void RestartGame() {
         if(GameInfo.isPracticeMode == false) {
-            APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+            APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
             noteScores.Clear();
         }
 
@@ -2247,7 +2247,7 @@ public class GameController : MonoBehaviour {
             scores[keyValue.Key] = keyValue.Value/ratio;
         }
         
-        APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, scores, false);
+        APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, scores, false);
 
         noteScores.Clear();
 

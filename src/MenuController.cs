@@ -78,7 +78,7 @@ public class MenuController : MonoBehaviour
 
         // Touching the instance forces the API client singleton to be created before the goal song
         // is requested.
-        var x = APICientSingleton.Instance;
+        var x = APIClientSingleton.Instance;
         x.NOP();
 
         ConfigurePracticeButton();
@@ -181,7 +181,7 @@ public class MenuController : MonoBehaviour
             Annotation goalAnnotation = null;
             // The goal annotation is found by matching its Id to the user's goal annotation ID; if
             // none matches, the title and art are cleared.
-            string categoryID = APICientSingleton.Instance.GetUserGoalAnnotationID();
+            string categoryID = APIClientSingleton.Instance.GetUserGoalAnnotationID();
             if (goalSong != null)
             {
                 foreach (var annotation in goalSong.Annotations)

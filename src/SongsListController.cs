@@ -76,7 +76,7 @@ public class SongsListController : MonoBehaviour
 
     void Start()
     {
-        var gatewayInstance = APICientSingleton.Instance;
+        var gatewayInstance = APIClientSingleton.Instance;
         // Touches the gateway singleton so it is created before the first request.
         gatewayInstance.NOP();
 
@@ -156,7 +156,7 @@ public class SongsListController : MonoBehaviour
         {
             listLoadingView.Show();
 
-            var gatewayInstance = APICientSingleton.Instance;
+            var gatewayInstance = APIClientSingleton.Instance;
             ListSongsRequest request = new ListSongsRequest();
             gatewayInstance.ListSongs(request, (ListSongsResponse r) => {
                 // Unity's overloaded null check is false once this component is destroyed, so a

@@ -19,7 +19,7 @@ public class TutorialSkillController : MonoBehaviour
         ToggleContainersVisibility(!TutorialInfo.hasSelectedGuitarStyle);
        
         // The group is read once at start. It is only consulted when NO_ABTEST is false.
-        ABGroup = APICientSingleton.Instance.GetABGroup();
+        ABGroup = APIClientSingleton.Instance.GetABGroup();
     }
 
 
@@ -53,10 +53,10 @@ public class TutorialSkillController : MonoBehaviour
             TutorialInfo.hasSelectedGuitarStyle = true;
 
             // Sends the skill level stored in the first step together with the style picked now.
-            APICientSingleton.Instance.SetUserSkillLevel(TutorialInfo.skillLevel);
-            APICientSingleton.Instance.SetPreferredRightHandStyle(selectedStyle);
+            APIClientSingleton.Instance.SetUserSkillLevel(TutorialInfo.skillLevel);
+            APIClientSingleton.Instance.SetPreferredRightHandStyle(selectedStyle);
 
-            TutorialInfo.songAnnotations = APICientSingleton.Instance.GetTutorialSongAnnotations();
+            TutorialInfo.songAnnotations = APIClientSingleton.Instance.GetTutorialSongAnnotations();
 
             // While NO_ABTEST is true the group is ignored and the songs list always loads.
             // Otherwise groups match case-insensitively ("A" equals "a"), and an empty or other
@@ -75,7 +75,7 @@ public class TutorialSkillController : MonoBehaviour
                     }
                     else if (ABGroup.ToLower() == "b")
                     {
-                        TutorialInfo.selectedSongAnnotation = APICientSingleton.Instance.SelectSongForTutorial();
+                        TutorialInfo.selectedSongAnnotation = APIClientSingleton.Instance.SelectSongForTutorial();
                         TutorialInfo.selectedSongAnnotation = new APIClient.SongAnnotation(
                         TutorialInfo.selectedSongAnnotation.songId,
                         TutorialInfo.selectedSongAnnotation.annotationId);

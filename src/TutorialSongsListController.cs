@@ -59,7 +59,7 @@ public class TutorialSongsListController : MonoBehaviour
 
         listLoadingView.Show();
 
-        APICientSingleton.Instance.ListSongs(
+        APIClientSingleton.Instance.ListSongs(
                     new ListSongsRequest(),
                     (r) =>
                     {

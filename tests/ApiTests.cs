@@ -11,7 +11,7 @@ using static LocalizationManager;
 /// </summary>
 public class ApiTests
 {
-    static APIClient Api => APICientSingleton.Instance;
+    static APIClient Api => APIClientSingleton.Instance;
 
     static ListSongsResponse ListSongs()
     {

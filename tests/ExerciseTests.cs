@@ -53,13 +53,13 @@ public class ExerciseTests
         Assert.Equal("Current tempo: 100%", Handler.currentExercise.exercise.Task.Text);
 
         // A poor play: slowest tempo and only the first ten play events.
-        APICientSingleton.Instance.AddScore(Goal, Notes(1, 20, 0.1f));
+        APIClientSingleton.Instance.AddScore(Goal, Notes(1, 20, 0.1f));
         Assert.Equal((Range(0, 0, 1, 1), 40), Next(Range(0, 0, 2, 0), true));
         // Failed: the same passage; failed again at the same end: only the last two events.
         Assert.Equal((Range(0, 0, 1, 1), 40), Next(Range(0, 0, 1, 1), false));
         Assert.Equal((Range(1, 0, 1, 1), 60), Next(Range(0, 0, 1, 1), false));
         // Passed after playing the first ten well: from the measure start to the end, faster.
-        APICientSingleton.Instance.AddScore(Goal, Notes(1, 10, 1f));
+        APIClientSingleton.Instance.AddScore(Goal, Notes(1, 10, 1f));
         Assert.Equal((Range(0, 0, 2, 0), 72), Next(Range(1, 0, 1, 1), true));
         // A failed full play keeps the passage, 2% slower per failure.
         Assert.Equal((Range(0, 0, 2, 0), 70), Next(Range(0, 0, 2, 0), false));

@@ -23,7 +23,7 @@ public static class GameRun
             // A first run starts as a new process would: no game mode or note scores left in memory.
             GameInfo.gameMode = GameMode.Normal;
             GameInfo.isPracticeMode = false;
-            ((System.Collections.IDictionary)typeof(APIClient).GetField("annotationNoteScores", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(APICientSingleton.Instance)).Clear();
+            ((System.Collections.IDictionary)typeof(APIClient).GetField("annotationNoteScores", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(APIClientSingleton.Instance)).Clear();
         }
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("MIC_WAV", micWav);

@@ -251,7 +251,7 @@ public class GameTests : IDisposable
 
         // A good run short of the pass mark (9 of 10 notes) is retried 3% faster.
         Privaria.Gateway.V1.ListSongsResponse songs = null;
-        APICientSingleton.Instance.ListSongs(new Privaria.Gateway.V1.ListSongsRequest(), r => songs = r, e => throw e);
+        APIClientSingleton.Instance.ListSongs(new Privaria.Gateway.V1.ListSongsRequest(), r => songs = r, e => throw e);
         var song = songs.Songs.Single(s => s.Id == "song.14");
         var task = new Privaria.Gateway.V1.ExerciseTask { Mode = Privaria.Gateway.V1.ExerciseTaskSongMode.Normal };
         var exercise = new Privaria.Gateway.V1.Exercise { Id = "song.14.practice", Tempo = 100, Task = task };

@@ -61,7 +61,7 @@ public class ScoringTests
         // song.13's first slide (n4 to n5), with vibrato on n5: n4's pitch line is flat under n4,
         // then waves on over the slide after it.
         Privaria.Gateway.V1.Song song = null;
-        APICientSingleton.Instance.GetSong(new Privaria.Gateway.V1.GetSongRequest { SongId = "song.13" }, s => song = s, e => throw e);
+        APIClientSingleton.Instance.GetSong(new Privaria.Gateway.V1.GetSongRequest { SongId = "song.13" }, s => song = s, e => throw e);
         var annotation = song.Annotations[0];
         annotation.Inline.Rehearsals[0].Measures[0].Voices[0].PlayEvents[2].Notes[0].Technical.PitchShift =
             new Privaria.Annotation.V1.PitchShift { Type = Privaria.Annotation.V1.PitchShiftType.Vibrato };

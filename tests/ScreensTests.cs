@@ -197,7 +197,7 @@ public class ScreensTests
     static Privaria.Gateway.V1.Song[] BundledSongs()
     {
         Privaria.Gateway.V1.Song[] songs = null;
-        APICientSingleton.Instance.ListSongs(new Privaria.Gateway.V1.ListSongsRequest(), r => songs = r.Songs.ToArray(), e => throw e);
+        APIClientSingleton.Instance.ListSongs(new Privaria.Gateway.V1.ListSongsRequest(), r => songs = r.Songs.ToArray(), e => throw e);
         return songs;
     }
 
@@ -205,7 +205,7 @@ public class ScreensTests
     public void SongsListShowsEverySongWithItsTracksAndBestScores()
     {
         StartAt("Menu");
-        APICientSingleton.Instance.AddScore("song.9.annotation.0", new[] { "n1", "n2", "n3", "n4", "n5", "n6", "n7" }.ToDictionary(n => n, n => 100f));
+        APIClientSingleton.Instance.AddScore("song.9.annotation.0", new[] { "n1", "n2", "n3", "n4", "n5", "n6", "n7" }.ToDictionary(n => n, n => 100f));
         Tap("Songs");
         GameRun.StepUntilScene("SongsList");
         var songs = BundledSongs();

@@ -4,9 +4,9 @@ using Google.Protobuf.Collections;
 using Grpc.Core;
 using UnityEngine;
 
-public sealed class APICientSingleton
+public sealed class APIClientSingleton
 {
-    private APICientSingleton()
+    private APIClientSingleton()
     {
     }
 
