@@ -1515,7 +1515,7 @@ public class GameController : MonoBehaviour {
                 PrivariaFirebase.LogEvent("game_finished_playing", "annotation_id", GameInfo.selectedSong.selectedAnnotation.Id);
 
                 if(GameInfo.isPracticeMode == false) {
-                    APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+                    APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
                 }
                 noteScores.Clear();
 
@@ -2117,7 +2117,7 @@ public class GameController : MonoBehaviour {
 
     public void ReloadGame() {
         if(GameInfo.isPracticeMode == false) {
-            APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+            APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
             noteScores.Clear();
         }
 
@@ -2130,7 +2130,7 @@ public class GameController : MonoBehaviour {
 
     public void RestartGame() {
         if(GameInfo.isPracticeMode == false) {
-            APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
+            APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, noteScores, true);
             noteScores.Clear();
         }
 
@@ -2243,7 +2243,7 @@ public class GameController : MonoBehaviour {
             scores[keyValue.Key] = keyValue.Value/ratio;
         }
         
-        APICientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, scores, false);
+        APIClientSingleton.Instance.AddScore(GameInfo.selectedSong.selectedAnnotation.Id, scores, false);
 
         noteScores.Clear();
 
