@@ -189,7 +189,7 @@ public class AudioController : MonoBehaviour, IHandler
 
     private DetectionAlgorithm algo;
 
-    public AudioSource AC() {
+    public AudioSource GetAudioSource() {
         return audioSource;
     }
 
@@ -200,7 +200,7 @@ public class AudioController : MonoBehaviour, IHandler
     }
 
     private AudioSource audioSource;
-    private CameraController cc;
+    private CameraController cameraController;
     private bool isPaused;
 
     /// <summary>
@@ -222,10 +222,10 @@ public class AudioController : MonoBehaviour, IHandler
             // wrap-around region is not read here.
             if (micPosition - bufferSize > 0)
             {
-                int iStartPosition = micPosition - bufferSize;
-                if (iStartPosition >= 0)
+                int startPosition = micPosition - bufferSize;
+                if (startPosition >= 0)
                 {
-                    mic.GetData(data, iStartPosition);
+                    mic.GetData(data, startPosition);
                 }
                 if(!isPaused) {
                     algo.HandleData(data, 0);
@@ -233,16 +233,16 @@ public class AudioController : MonoBehaviour, IHandler
                 // Number of unread samples modulo the clip length, e.g. prev 100, pos 5000, gives
                 // 4900, i.e. two full blocks.
                 for(int i = (micPosition + mic.samples - prevMicPosition) % mic.samples; i >= 2048; i -= 2048) {
-                    if(cc != null) {
+                    if(cameraController != null) {
                         if(prevMicPosition + 2048 < mic.samples) {
                             mic.GetData(resData, prevMicPosition);
-                            cc.OnAudioSamples(resData);
+                            cameraController.OnAudioSamples(resData);
                         } else {
                             // A block that would cross the clip end is sent short and reading
                             // restarts at 0.
                             float[] arr = new float[mic.samples - prevMicPosition];
                             mic.GetData(arr, prevMicPosition);
-                            cc.OnAudioSamples(arr);
+                            cameraController.OnAudioSamples(arr);
                             prevMicPosition = -1;
                         }
                     }
@@ -258,8 +258,8 @@ public class AudioController : MonoBehaviour, IHandler
         isStarted = false;
     }
 
-    public void RegisterCameraController(CameraController cc) {
-        this.cc = cc;
+    public void RegisterCameraController(CameraController cameraController) {
+        this.cameraController = cameraController;
     }
 
     public void SetTempo(int tempo) {
@@ -283,7 +283,7 @@ public class AudioController : MonoBehaviour, IHandler
         playEventIndex = 0;
         for(int i = 0; i < playEvents.Count; i++) {
             for(int j = 0; j < playEvents[i].notes.Length; j++) {
-                playEvents[i].notes[j].isPLayed = false;
+                playEvents[i].notes[j].isPlayed = false;
                 playEvents[i].isCleared = false;
             }
         }
@@ -291,7 +291,7 @@ public class AudioController : MonoBehaviour, IHandler
 
     double[] mf;
 
-    double[] lmf;
+    double[] lowMaxFrequencies;
 
     float tunerPrevFrequency;
 
@@ -300,26 +300,26 @@ public class AudioController : MonoBehaviour, IHandler
     /// caller's pitch numbers and the detector's scale.
     /// </summary>
     public float getClosestActiveNote(float pitchNumber) {
-        if(lmf == null) {
+        if(lowMaxFrequencies == null) {
             return pitchNumber;
         }
         float n = pitchNumber - 28;
-        float cmin = 100000000;
-        float minIndex = pitchNumber;
-        for(int i = 0; i < lmf.Length; i++) {
+        float minDistance = 100000000;
+        float closest = pitchNumber;
+        for(int i = 0; i < lowMaxFrequencies.Length; i++) {
             // Active frequency arrays are zero-terminated, so the first value below 1 ends the
             // list.
-            if(lmf[i] < 1) {
+            if(lowMaxFrequencies[i] < 1) {
                 break;
             }
-            float v = Mathf.Abs(n - (float)lmf[i]);
-            if(v < cmin) {
-                cmin = v;
-                minIndex = (float)lmf[i];
+            float v = Mathf.Abs(n - (float)lowMaxFrequencies[i]);
+            if(v < minDistance) {
+                minDistance = v;
+                closest = (float)lowMaxFrequencies[i];
             }
         }
-        minIndex += 28;
-        return minIndex;
+        closest += 28;
+        return closest;
     }
 
     public double[] getMaxNotes() {
@@ -330,7 +330,7 @@ public class AudioController : MonoBehaviour, IHandler
     /// Tuner mode and play mode are exclusive per frame.
     /// </summary>
     public void Handle(DetectionOutput detectionOutput) {
-        lmf = detectionOutput.lowMaxFrequencies;
+        lowMaxFrequencies = detectionOutput.lowMaxFrequencies;
         if(enableTuner) {
             handleTuner(detectionOutput.maxFrequencies, detectionOutput.maxFrequencyValues);
         } else {
@@ -425,7 +425,7 @@ public class AudioController : MonoBehaviour, IHandler
         } else {
             if(prevStrikeEventIndex != strikeEventIndex) {
                 prevStrikeEventIndex = strikeEventIndex;
-                strikeEvent = findPLayEvent();
+                strikeEvent = findPlayEvent();
                 if (strikeEvent != null)
                 {
                     strikePlayEvent.Add(strikeEventIndex, strikeEvent);
@@ -447,33 +447,33 @@ public class AudioController : MonoBehaviour, IHandler
     /// Scans forward from playEventIndex for the uncleared event nearest the play line, stopping
     /// after more than three worse ones.
     /// </summary>
-    private InnerPlayEvent findPLayEvent() {
-        int z = 0;
-        double mnt = double.MaxValue;
-        int nt = -1;
+    private InnerPlayEvent findPlayEvent() {
+        int worseCount = 0;
+        double minDistance = double.MaxValue;
+        int nearestIndex = -1;
         for (int i = playEventIndex; i < playEvents.Count; i++)
         {
             InnerPlayEvent e = playEvents[i];
-            double ti = e.Distance();
-            if(ti < mnt && !e.isCleared) {
-                z = 0;
-                mnt = ti;
-                nt = i;
-            } else if(ti > mnt && !e.isCleared) {
-                z++;
-                if (z > 3) {
+            double distance = e.Distance();
+            if(distance < minDistance && !e.isCleared) {
+                worseCount = 0;
+                minDistance = distance;
+                nearestIndex = i;
+            } else if(distance > minDistance && !e.isCleared) {
+                worseCount++;
+                if (worseCount > 3) {
                     break;
                 }
             }
         }
         // Matches only within 0.3 units of distance; the index steps back one so an adjacent event
         // stays reachable.
-        if(nt >= 0 && mnt < 0.30000001192092896) {
-            if (nt > 0)
+        if(nearestIndex >= 0 && minDistance < 0.30000001192092896) {
+            if (nearestIndex > 0)
             {
-                playEventIndex = nt - 1;
+                playEventIndex = nearestIndex - 1;
             }
-            return playEvents[nt];
+            return playEvents[nearestIndex];
         } else {
             return null;
         }
@@ -521,7 +521,7 @@ public class AudioController : MonoBehaviour, IHandler
         double cents = ((maxFrequency - ebgdaeNumbers[index]) * 100);
         string note = ebgdaeNames[index];
 
-        string name = tunerController.OnRecievedTunerData(maxFrequency, avIntensity, cents, note);
+        tunerController.OnRecievedTunerData(maxFrequency, avIntensity, cents, note);
     }
 }
 
@@ -532,7 +532,7 @@ class InnerPlayEvent
 {
     public class InnerNote
     {
-        public bool isPLayed = false;
+        public bool isPlayed = false;
         public int number;
         public Note n;
         
@@ -542,17 +542,17 @@ class InnerPlayEvent
         }
 
         public bool MarkAsPlayed(double note) {
-            if(this.isPLayed) {
-                return this.isPLayed;
+            if(this.isPlayed) {
+                return this.isPlayed;
             }
             // The 12 offset aligns detector numbers with note numbers; within 0.7 of a semitone
             // counts as a hit.
             note -= 12;
             double a = note - number;
             if(Math.Abs(a) < 0.7) {
-                this.isPLayed = n.OnPlayed(0);
+                this.isPlayed = n.OnPlayed(0);
             }
-            return this.isPLayed;
+            return this.isPlayed;
         }
 
         /// <summary>
@@ -578,13 +578,13 @@ class InnerPlayEvent
     }
     public bool isCleared;
     public InnerPlayEvent(int[] noteNumbers, Note[] notes) {
-        List<InnerNote> ins = new List<InnerNote>();
+        List<InnerNote> innerNotes = new List<InnerNote>();
         for(int i = 0; i < noteNumbers.Length; i++) {
             if(notes[i] != null) {
-                ins.Add(new InnerNote(noteNumbers[i], notes[i]));
+                innerNotes.Add(new InnerNote(noteNumbers[i], notes[i]));
             }
         }
-        this.notes = ins.ToArray();
+        this.notes = innerNotes.ToArray();
         // An event with no notes is cleared at once so it never needs matching.
         this.isCleared = this.notes.Length == 0;
     }
@@ -630,8 +630,7 @@ class InnerPlayEvent
     public void MarkAsPlayed(double note) {
         this.isCleared = true;
         for(int i = 0; i < this.notes.Length; i++) {
-            bool ik = notes[i].MarkAsPlayed(note);
-            if(!ik) {
+            if(!notes[i].MarkAsPlayed(note)) {
                 this.isCleared = false;
             }
         }
