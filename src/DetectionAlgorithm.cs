@@ -36,17 +36,17 @@ public class DetectionAlgorithm
 
         double[] avFilter = dsp.AvgFilter(spectrum, cents, 3.5, 0.5);
         double[] noteSpectrum = dsp.FilterX(spectrum, avFilter, cents);
-        double[] tm = dsp.CalculateLogNoteSpectrumCount(noteSpectrum, sampleRate, cents);
-        double[] vv = dsp.CalculateLogNoteSpectrumSUM(noteSpectrum, sampleRate, cents);
+        double[] noteSpectrumCount = dsp.CalculateLogNoteSpectrumCount(noteSpectrum, sampleRate, cents);
+        double[] noteSpectrumSum = dsp.CalculateLogNoteSpectrumSUM(noteSpectrum, sampleRate, cents);
 
         double vol = 0;
         double maxNoteZ = 0;
         double sum = 0;
 
-        for (int i = 0; i < tm.Length; i++)
+        for (int i = 0; i < noteSpectrumCount.Length; i++)
         {
-            vol += vv[i] + tm[i];
-            double z = vv[i] * tm[i];
+            vol += noteSpectrumSum[i] + noteSpectrumCount[i];
+            double z = noteSpectrumSum[i] * noteSpectrumCount[i];
             if (z > maxNoteZ)
             {
                 maxNoteZ = z;
@@ -55,7 +55,7 @@ public class DetectionAlgorithm
         }
         // Average note energy, then damped by the peak so one loud note keeps the threshold from
         // being dominated by the rest.
-        sum /= tm.Length;
+        sum /= noteSpectrumCount.Length;
 
         sum /= 1 + (maxNoteZ * 0.1);
 
@@ -63,9 +63,9 @@ public class DetectionAlgorithm
         double newNoteThreshold = System.Math.Sqrt(maxNoteZ * (sum * 4 + 1)) * 3 + 10;
 
         bool haveNewNote = false;
-        for (int i = 0; i < tm.Length; i++)
+        for (int i = 0; i < noteSpectrumCount.Length; i++)
         {
-            double z = vv[i] * tm[i];
+            double z = noteSpectrumSum[i] * noteSpectrumCount[i];
             // A strike needs a 70% jump over the previous frame's value for that bin and to clear
             // the threshold.
             if (z > result[i] * 1.7 && z > newNoteThreshold) {
@@ -75,8 +75,8 @@ public class DetectionAlgorithm
         }
 
         double strikeSum = 0;
-        for(int i = 1; i < tm.Length; i++) {
-            double z = vv[i];
+        for(int i = 1; i < noteSpectrumCount.Length; i++) {
+            double z = noteSpectrumSum[i];
             strikeSum += z;
         }
         double avNoteVal = System.Math.Atan(strikeSum / 7000) / 20;
@@ -94,11 +94,11 @@ public class DetectionAlgorithm
         double duration = sw.Elapsed.TotalMilliseconds;
         DetectionOutput detectionOutput = new DetectionOutput();
         detectionOutput.volume = vol;
-        detectionOutput.avgFIlter = avFilter;
+        detectionOutput.avgFilter = avFilter;
         detectionOutput.spectrum = spectrum;
         detectionOutput.noteSpectrum = noteSpectrum;
-        detectionOutput.noteSpectrumCount = tm;
-        detectionOutput.noteSpectrumSum = vv;
+        detectionOutput.noteSpectrumCount = noteSpectrumCount;
+        detectionOutput.noteSpectrumSum = noteSpectrumSum;
         detectionOutput.result = result;
         detectionOutput.maxFrequencies = activeFrequencies;
         detectionOutput.maxFrequencyValues = activeFrequencyValues;
@@ -108,8 +108,8 @@ public class DetectionAlgorithm
         detectionOutput.strikeEventIndex = strikeEventIndex;
         detectionOutput.duration = duration;
 
-        foreach (IHandler hd in handlers) {
-            hd.Handle(detectionOutput);
+        foreach (IHandler handler in handlers) {
+            handler.Handle(detectionOutput);
         }
     }
 
@@ -118,10 +118,10 @@ public class DetectionAlgorithm
     /// unused slots stay 0, which consumers treat as end of list.
     /// </summary>
     private void calculateMaxFrequencies(double[] result, double newNoteThreshold) {
-        int ack = 0;
+        int prevActiveCount = 0;
         for(int i = 0; i < activeFrequencies.Length; i++) {
             if(activeFrequencies[i] > 1) {
-                ack++;
+                prevActiveCount++;
             }
             prevActiveFrequencies[i] = activeFrequencies[i];
             prevActiveFrequencyValues[i] = activeFrequencyValues[i];
@@ -149,19 +149,19 @@ public class DetectionAlgorithm
                 j0++;
                 // Peak bin divided by steps per note gives a note number; 9.5 is the fixed offset
                 // onto the detector's note scale.
-                double fp = DSP.findPeak(result, i - k, k) / this.cents + 9.5;
+                double peakNote = DSP.findPeak(result, i - k, k) / this.cents + 9.5;
                 for(int i1 = 0; i1 < prevActiveFrequencies.Length; i1++) { 
-                    double at = prevActiveFrequencies[i1];
-                    if(at < 0.01) {
+                    double prevFrequency = prevActiveFrequencies[i1];
+                    if(prevFrequency < 0.01) {
                         break;
                     }
-                    if(System.Math.Abs(fp - at) < 0.7) {
+                    if(System.Math.Abs(peakNote - prevFrequency) < 0.7) {
                         j1++;
                         double fd = (prevActiveFrequencyValues[i1] + 2) / (lowMax + 2);
                         break;
                     }
                 }
-                activeFrequencies[ai] = fp;
+                activeFrequencies[ai] = peakNote;
                 activeFrequencyValues[ai] = lowMax;
                 ai++;
                 // Holds at most 50 peaks, the array size.

@@ -4,7 +4,7 @@
 public class DetectionOutput
 {
     public double volume;
-    public double[] avgFIlter;
+    public double[] avgFilter;
     public double[] spectrum;
     public double[] noteSpectrum;
     public double[] noteSpectrumCount;

@@ -35,8 +35,8 @@ public class MicTestController : MonoBehaviour, IHandler
     AudioClip mic;
     int prevStrikeEventIndex = 0;
 
-    Vector3[] spectrumPostitions;
-    Vector3[] avgPostitions;
+    Vector3[] spectrumPositions;
+    Vector3[] avgPositions;
     Vector3[] noteSpectrumPositions;
     Vector3[] noteSpectrumCountPositions;
     Vector3[] noteSpectrumSumPositions;
@@ -121,10 +121,10 @@ public class MicTestController : MonoBehaviour, IHandler
     {
         // Position buffers are sized from the first output and assumed constant afterwards; volume
         // and stroke history hold 300 frames.
-        if (avgPostitions == null)
+        if (avgPositions == null)
         {
-            spectrumPostitions = new Vector3[detectionOutput.spectrum.Length];
-            avgPostitions = new Vector3[detectionOutput.avgFIlter.Length];
+            spectrumPositions = new Vector3[detectionOutput.spectrum.Length];
+            avgPositions = new Vector3[detectionOutput.avgFilter.Length];
             noteSpectrumPositions = new Vector3[detectionOutput.noteSpectrum.Length];
             noteSpectrumCountPositions = new Vector3[detectionOutput.noteSpectrumCount.Length];
             noteSpectrumSumPositions = new Vector3[detectionOutput.noteSpectrumSum.Length];
@@ -167,9 +167,9 @@ public class MicTestController : MonoBehaviour, IHandler
         algoDuration = detectionOutput.duration;
 
         RenderLine(spectrumLine.GetComponent<LineRenderer>(),
-            detectionOutput.spectrum, spectrumPostitions, 20f, Screen.height * 0.9f);
+            detectionOutput.spectrum, spectrumPositions, 20f, Screen.height * 0.9f);
         RenderLine(spectrumAverageLine.GetComponent<LineRenderer>(),
-            detectionOutput.avgFIlter, avgPostitions, 20f, Screen.height * 0.9f);
+            detectionOutput.avgFilter, avgPositions, 20f, Screen.height * 0.9f);
 
         RenderLine(noteSpectrumLine.GetComponent<LineRenderer>(),
             detectionOutput.noteSpectrum, noteSpectrumPositions, 30f, -Screen.height * 0.6f);
@@ -214,7 +214,7 @@ public class MicTestController : MonoBehaviour, IHandler
     {
         for (int i = 0; i < buffer.Length; i++)
         {
-            float f = (float)((buffer[i]) * multiplier + yOffset);
+            float f = (buffer[i]) * multiplier + yOffset;
             if (f > Screen.height)
             {
                 f = Screen.height;
