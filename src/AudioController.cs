@@ -408,7 +408,7 @@ public class AudioController : MonoBehaviour, IHandler
         }
 
         // The tuner controller's reply decides the locked string for the next frame.
-        autoModeNote = tunerController.OnRecievedTunerData(r, 0, cents, note);
+        autoModeNote = tunerController.OnReceivedTunerData(r, 0, cents, note);
     }
 
     int prevStrikeEventIndex = 0;
@@ -521,7 +521,7 @@ public class AudioController : MonoBehaviour, IHandler
         double cents = ((maxFrequency - ebgdaeNumbers[index]) * 100);
         string note = ebgdaeNames[index];
 
-        tunerController.OnRecievedTunerData(maxFrequency, avIntensity, cents, note);
+        tunerController.OnReceivedTunerData(maxFrequency, avIntensity, cents, note);
     }
 }
 

@@ -201,8 +201,8 @@ public class TunerController : MonoBehaviour {
     /// the lower 71% of it.
     /// </summary>
     private void LayoutTunerArea() {
-        float paddingLeft = (float) (screenWidth) * 0.25f;
-        float paddingRight = (float) (screenWidth) * 0.07f;
+        float paddingLeft = screenWidth * 0.25f;
+        float paddingRight = screenWidth * 0.07f;
         float width = (screenWidth) - paddingLeft - paddingRight;
         float height = screenHeight;
         float x = -(screenWidth) / 2f + paddingLeft + width / 2f;
@@ -222,8 +222,8 @@ public class TunerController : MonoBehaviour {
     }
 
     private void LayoutNeedles() {
-        float needleWidth = (float) (screenWidth) * 0.003f;
-        float needleHeight = (float) (screenHeight) * (needleHeightPercentage / 100);
+        float needleWidth = screenWidth * 0.003f;
+        float needleHeight = screenHeight * (needleHeightPercentage / 100);
 
         baseNeedle.SetWidth(needleWidth);
         baseNeedle.SetHeight(needleHeight);
@@ -243,7 +243,7 @@ public class TunerController : MonoBehaviour {
     }
 
     private void LayoutMusicSymbols() {
-        float y = (float) (screenHeight) / 2.0f - (float) (screenHeight) * 0.29f;
+        float y = screenHeight / 2.0f - screenHeight * 0.29f;
 
         flatSymbol.transform.localPosition = new Vector3(baseNeedle.localPosition.x - flatSharpXLimit, y + flatSymbol.rectTransform.rect.height / 2.0f, flatSymbol.transform.localPosition.z);
         sharpSymbol.transform.localPosition = new Vector3(baseNeedle.localPosition.x + flatSharpXLimit, y + sharpSymbol.rectTransform.rect.height / 2.0f, sharpSymbol.transform.localPosition.z);
@@ -376,7 +376,7 @@ public class TunerController : MonoBehaviour {
     /// Returns the selected note's identifier when a string is picked manually, otherwise an empty
     /// string. In manual mode, readings for other notes are dropped entirely.
     /// </summary>
-    public string OnRecievedTunerData(double frequency, double amplitude, double cents, string closestNoteName) {
+    public string OnReceivedTunerData(double frequency, double amplitude, double cents, string closestNoteName) {
         if (!hasReceivedTunerData && TutorialInfo.isShowingTutorial) {
             hasReceivedTunerData = true;
 
@@ -495,8 +495,8 @@ public class TunerController : MonoBehaviour {
 
                     // Maps score to 0..1 for font size; 30 or more gives full size, negatives
                     // clamp to the smallest.
-                    float colorValue = ((float) noteScores[i]) / 30.0f;
-                    UpdateActiveNoteTextFont(colorValue);
+                    float fontScale = ((float) noteScores[i]) / 30.0f;
+                    UpdateActiveNoteTextFont(fontScale);
                 }
             }
             else if (aNote != this.selectedNote || this.autoModeIsOn == true) {
@@ -546,7 +546,7 @@ public class TunerController : MonoBehaviour {
     /// values get an explicit '+'.
     /// </summary>
     private string TracerStringFromCents(double cents) {
-        int roundedValue = (int)Mathf.CeilToInt((float)cents);
+        int roundedValue = Mathf.CeilToInt((float)cents);
         if (roundedValue < -999) {
             roundedValue = -999;
         }
@@ -563,17 +563,17 @@ public class TunerController : MonoBehaviour {
         return roundedString;
     }
 
-    private void UpdateActiveNoteTextFont(float colorVal) {
-        if (colorVal < 0) {
-            colorVal = 0;
+    private void UpdateActiveNoteTextFont(float fontScale) {
+        if (fontScale < 0) {
+            fontScale = 0;
         }
-        else if (colorVal > 1) {
-            colorVal = 1;
+        else if (fontScale > 1) {
+            fontScale = 1;
         }
 
-        colorVal *= colorVal;
+        fontScale *= fontScale;
 
-        this.activeNoteText.fontSize = 13 + colorVal * 10;
+        this.activeNoteText.fontSize = 13 + fontScale * 10;
     }
 
     /// <summary>
