@@ -19,8 +19,7 @@ public class CameraMatrixOffset : MonoBehaviour
         Camera cam = Camera.main;
         if (cam == null) return;
 
-        Matrix4x4 m = PerspectiveOffCenter(left, right, bottom, top, cam.nearClipPlane, cam.farClipPlane);
-        cam.projectionMatrix = m;
+        cam.projectionMatrix = PerspectiveOffCenter(left, right, bottom, top, cam.nearClipPlane, cam.farClipPlane);
     }
 
     /// <summary>

@@ -84,9 +84,9 @@ public class VideoDownloaderView : MonoBehaviour {
         return !hasSavedVideo && !hasDeletedVideo && !isPreviewingVideo;
     }
 
-    void UpdateSaveText (int index) {
+    void UpdateSaveText (int count) {
         // Count above 0 appends it, e.g. "Save (2)"; zero shows the bare label.
-        saveText.text = index > 0 ? Localized.String("ACTION_SAVE") + " (" + index.ToString() + ")" : (Localized.String("ACTION_SAVE"));
+        saveText.text = count > 0 ? Localized.String("ACTION_SAVE") + " (" + count.ToString() + ")" : (Localized.String("ACTION_SAVE"));
     }
 
     public void SaveVideoAndHide () {
@@ -105,7 +105,7 @@ public class VideoDownloaderView : MonoBehaviour {
         Hide();
     }
 
-    void PreivewVideo () {
+    void PreviewVideo () {
         // Previewing cancels the pending auto-save.
         isPreviewingVideo = true;
         GetComponent<VideoStreamer>().TogglePlay();
@@ -153,7 +153,7 @@ public class VideoDownloaderView : MonoBehaviour {
     }
 
     public void OnPreviewButtonPresed () {
-        PreivewVideo();
+        PreviewVideo();
         // Pauses the game behind the preview.
         pauseMenu.Pause();
     }

@@ -74,10 +74,10 @@ public class VideoOverlay : MonoBehaviour
 
             if (!Directory.Exists(customPath))
                 Directory.CreateDirectory(customPath);
-            string videoURL = Path.Combine(customPath, fileName);
+            string videoPath = Path.Combine(customPath, fileName);
             // Download happens only when no cached file exists; a request error is logged and
             // nothing is written, so the next load downloads again.
-            if (!File.Exists(videoURL))
+            if (!File.Exists(videoPath))
             {
                 using UnityWebRequest videoRequest = UnityWebRequest.Get(url);
                 yield return videoRequest.SendWebRequest();
@@ -89,10 +89,10 @@ public class VideoOverlay : MonoBehaviour
 
                 var videoData = videoRequest.downloadHandler.data;
 
-                File.WriteAllBytes(videoURL, videoData);
+                File.WriteAllBytes(videoPath, videoData);
             }
 
-            StartCoroutine(PlayVideoFromURL(videoURL));
+            StartCoroutine(PlayVideoFromURL(videoPath));
             yield return null;
         }
     }
