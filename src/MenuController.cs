@@ -71,15 +71,13 @@ public class MenuController : MonoBehaviour
     private void Start()
     {
 
-        Privaria.Gateway.V1.Song goalSong = null;
         // Clear stored song info, if one was set from the songs list scene
         SongsListInfo.lastSelectedSong = null;
         LayoutButtons();
 
         // Touching the instance forces the API client singleton to be created before the goal song
         // is requested.
-        var x = APICientSingleton.Instance;
-        x.NOP();
+        APICientSingleton.Instance.NOP();
 
         ConfigurePracticeButton();
 
@@ -94,7 +92,7 @@ public class MenuController : MonoBehaviour
             var path = GameInfo.GetSongsListPath() + "/songsList.pbdata";
             var fileBytes = File.ReadAllBytes(path);
             var response = ListSongsResponse.Parser.ParseFrom(fileBytes);
-            List<SongInfo> arr = new List<SongInfo>();
+            List<SongInfo> songInfos = new List<SongInfo>();
 
             foreach (var song in response.Songs)
             {
@@ -102,11 +100,11 @@ public class MenuController : MonoBehaviour
                 if (song.Annotations.Count > 0)
                 {
                     SongInfo songToAdd = new SongInfo(song);
-                    arr.Add(songToAdd);
+                    songInfos.Add(songToAdd);
                 }
             }
             
-            SongsListInfo.songs = arr.ToArray();
+            SongsListInfo.songs = songInfos.ToArray();
 
 
         }
@@ -120,7 +118,7 @@ public class MenuController : MonoBehaviour
         var tunerButtonSizeDelta = tunerButton.GetComponent<RectTransform>().sizeDelta;
         // Both ratios come from the tuner button's authored size, so all three buttons share its
         // aspect ratio.
-        float tunerButtonwidthToHeightRatio = tunerButtonSizeDelta.x / tunerButtonSizeDelta.y;
+        float tunerButtonWidthToHeightRatio = tunerButtonSizeDelta.x / tunerButtonSizeDelta.y;
         float tunerButtonHeightToWidthRatio = tunerButtonSizeDelta.y / tunerButtonSizeDelta.x;
         // Each button takes 30% of the container width; if that makes it taller than the
         // container, width is reduced to fit the height.
@@ -129,7 +127,7 @@ public class MenuController : MonoBehaviour
         var maxButtonHeight = containerSize.y;
         if (buttonHeight > maxButtonHeight)
         {
-            buttonWidth = maxButtonHeight * tunerButtonwidthToHeightRatio;
+            buttonWidth = maxButtonHeight * tunerButtonWidthToHeightRatio;
         }
 
         // Place buttons equidistance from the middle
@@ -181,12 +179,12 @@ public class MenuController : MonoBehaviour
             Annotation goalAnnotation = null;
             // The goal annotation is found by matching its Id to the user's goal annotation ID; if
             // none matches, the title and art are cleared.
-            string categoryID = APICientSingleton.Instance.GetUserGoalAnnotationID();
+            string goalAnnotationId = APICientSingleton.Instance.GetUserGoalAnnotationID();
             if (goalSong != null)
             {
                 foreach (var annotation in goalSong.Annotations)
                 {
-                    if (annotation.Id.Equals(categoryID))
+                    if (annotation.Id.Equals(goalAnnotationId))
                     {
                         goalAnnotation = annotation;
                         break;
@@ -200,15 +198,15 @@ public class MenuController : MonoBehaviour
                 string title = "";
                 // Display names of the form "Artist — Title" are split on the em dash with spaces;
                 // otherwise the whole name is the title and the song's artist is used.
-                var practiceSongInfo = goalAnnotation.Inline.DisplayName.Split(new string[] { " — " }, System.StringSplitOptions.None);
-                if (practiceSongInfo.Length > 1)
+                var nameParts = goalAnnotation.Inline.DisplayName.Split(new string[] { " — " }, System.StringSplitOptions.None);
+                if (nameParts.Length > 1)
                 {
-                    title = practiceSongInfo[1];
-                    artist = practiceSongInfo[0];
+                    title = nameParts[1];
+                    artist = nameParts[0];
                 }
                 else
                 {
-                    title = practiceSongInfo[0];
+                    title = nameParts[0];
                     artist = goalSong.Artist;
                 }
 

@@ -76,13 +76,12 @@ public class SongsListController : MonoBehaviour
 
     void Start()
     {
-        var gatewayInstance = APICientSingleton.Instance;
         // Touches the gateway singleton so it is created before the first request.
-        gatewayInstance.NOP();
+        APICientSingleton.Instance.NOP();
 
         ClearList();
 
-        // job song list filter info configuration is defaulted here
+        // song list filter info configuration is defaulted here
         // so that we can present filter popup with prefilled info
         if (SongsListInfo.filterInfo == null)
         {
@@ -156,9 +155,8 @@ public class SongsListController : MonoBehaviour
         {
             listLoadingView.Show();
 
-            var gatewayInstance = APICientSingleton.Instance;
             ListSongsRequest request = new ListSongsRequest();
-            gatewayInstance.ListSongs(request, (ListSongsResponse r) => {
+            APICientSingleton.Instance.ListSongs(request, (ListSongsResponse r) => {
                 // Unity's overloaded null check is false once this component is destroyed, so a
                 // late response after leaving the scene is ignored.
                 if (this != null)
@@ -492,7 +490,6 @@ public class SongsListController : MonoBehaviour
 
     void LoadSongsLocally(List<SongInfo> songsList)
     {
-        JsonParser jsonParser = new JsonParser(new JsonParser.Settings(100));
         string path = GameInfo.GetSongsListPath() + "/songsList.pbdata";
         // ReadAllBytes throws if the file is missing, and nothing here catches it.
         byte[] fileBytes = System.IO.File.ReadAllBytes(path);
