@@ -18,12 +18,12 @@ public class AnnotationCell : MonoBehaviour
     /// <summary>
     /// All three keys are always written, so lookups with these keys never miss.
     /// </summary>
-    public Dictionary<string, string> CreateTagsMap(Privaria.Annotation.V1.MusicSheet msheet)
+    public Dictionary<string, string> CreateTagsMap(Privaria.Annotation.V1.MusicSheet musicSheet)
     {
         var map = new Dictionary<string, string>();
-        map[AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Frets] = msheet.Frets.ToString();
-        map[AnnotationTag.Instrument] = msheet.Instrument;
-        map[AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Playstyle] = msheet.Playstyle;
+        map[AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Frets] = musicSheet.Frets.ToString();
+        map[AnnotationTag.Instrument] = musicSheet.Instrument;
+        map[AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Playstyle] = musicSheet.Playstyle;
         return map;
     }
 

@@ -45,8 +45,8 @@ public class ChooseAnnotationCell : AnnotationCell
         fretsText.text = fretsStr != null ? fretsStr : "N/A";
         CalculateFretsCount(fretsStr);
 
-        var manToPlaystyleTypeKey = AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Playstyle;
-        var style = tagsMap[manToPlaystyleTypeKey];
+        var playstyleKey = AnnotationTag.Instrument + "/" + AnnotationTag.Guitar + "/" + AnnotationTag.Playstyle;
+        var style = tagsMap[playstyleKey];
         CalculatePlaystyle(style);
         SetPlaystyleImage(style, styleImage);
 
@@ -54,7 +54,7 @@ public class ChooseAnnotationCell : AnnotationCell
         CalculateGuitarType(instrument);
         SetInstrumentImage(instrument, instrumentImage);
         
-        difficulty = (int)annotation.Difficulty;
+        difficulty = annotation.Difficulty;
         difficultyIndicator.SetDifficulty(difficulty);
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class IconButton : MonoBehaviour
 {
     private string lastText;
-    private bool hasLayedOutOnce;
+    private bool hasLaidOutOnce;
 
     [SerializeField] private TextMeshProUGUI text;
     [SerializeField] private Image icon;
@@ -39,7 +39,7 @@ public class IconButton : MonoBehaviour
     public void LayoutViewsIfNeeded()
     {
         // Update polls every frame, so an unchanged text returns here cheaply.
-        if (text.text == lastText && hasLayedOutOnce)
+        if (text.text == lastText && hasLaidOutOnce)
         {
             return;
         }
@@ -68,15 +68,15 @@ public class IconButton : MonoBehaviour
 
         // Example: parent 300x80, icon 40x40, text 100 wide. Padding is 20, gap 12 and max text
         // width 208. Text centre is 26 and icon centre -56, so the group spans -76 to 76.
-        float fullWidth = (iconRectSize.x / 2 + betweenPadding / 2);
+        float textPosition = (iconRectSize.x / 2 + betweenPadding / 2);
 
-        float textPosition = fullWidth - textRectSize.x / 2 - iconRectSize.x / 2 - betweenPadding;
+        float iconPosition = textPosition - textRectSize.x / 2 - iconRectSize.x / 2 - betweenPadding;
 
         textRect.sizeDelta = textRectSize;
-        textRect.localPosition = new Vector3(fullWidth, 0, 0);
-        iconRect.localPosition = new Vector3(textPosition, 0, 0);
+        textRect.localPosition = new Vector3(textPosition, 0, 0);
+        iconRect.localPosition = new Vector3(iconPosition, 0, 0);
 
         lastText = text.text;
-        hasLayedOutOnce = true;
+        hasLaidOutOnce = true;
     }
 }

@@ -195,14 +195,14 @@ public class SongsFilterPopup : PrivariaPopup
 
     void UpdateDifficulty (int min, int max)
     {
-        // The names are swapped: actualMin holds the upper bound 8 and actualMax the lower bound
-        // 1, so the valid range is 1 to 8.
-        const int actualMin = 8;
-        const int actualMax = 1;
+        // actualMax holds the upper bound 8 and actualMin the lower bound 1, so the valid range is
+        // 1 to 8.
+        const int actualMax = 8;
+        const int actualMin = 1;
         // Out-of-range values fall back to the nearest end of 1..8; min is not checked against
         // max.
-        minDifficulty = ValueIsWithinBounds(min, actualMax, actualMin) ? min : actualMax;
-        maxDifficulty = ValueIsWithinBounds(max, actualMax, actualMin) ? max : actualMin;
+        minDifficulty = ValueIsWithinBounds(min, actualMin, actualMax) ? min : actualMin;
+        maxDifficulty = ValueIsWithinBounds(max, actualMin, actualMax) ? max : actualMax;
 
         foreach (var indicator in difficultyIndicators)
         {
