@@ -9,7 +9,7 @@ public class AlbumArtImage : MonoBehaviour
     public RawImage image;
     public Texture2D placeholderTexture = null;
 
-    private string previousUrl;
+    private string requestedUrl;
 
     void Awake()
     {
@@ -28,7 +28,7 @@ public class AlbumArtImage : MonoBehaviour
     public void DownloadImage(string url)
     {
         // Remembered so a download still pending for an earlier URL does not replace this art.
-        previousUrl = url;
+        requestedUrl = url;
         // Shows the placeholder right away so a reused cell does not keep the previous art while
         // loading.
         image.texture = placeholderTexture;
@@ -59,7 +59,7 @@ public class AlbumArtImage : MonoBehaviour
             StartCoroutine(AlbumArtDownloaderSingleton.Instance.DownloadAlbumArt(
             url, (success, texture) =>
             {
-                if (url != previousUrl)
+                if (url != requestedUrl)
                 {
                     return;
                 }

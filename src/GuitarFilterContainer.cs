@@ -21,23 +21,23 @@ public class GuitarFilterContainer : MonoBehaviour
             PrivariaLogger.Log("Images or sprites array is less than 4!");
             return;
         }
-        var exportedSprites = new List<Sprite>();
-        exportedSprites.AddRange(SpritesForPlaystyle(info.playstyle));
-        exportedSprites.AddRange(SpritesForGuitarType(info.guitarType));
+        var shownSprites = new List<Sprite>();
+        shownSprites.AddRange(SpritesForPlaystyle(info.playstyle));
+        shownSprites.AddRange(SpritesForGuitarType(info.guitarType));
 
         float width = 0;
         float gap = 3;
         for (int i = 0; i < images.Length; i++)
         {
             var imageView = images[i];
-            if (i >= exportedSprites.Count)
+            if (i >= shownSprites.Count)
             {
                 // Unused image slots are hidden and add no width.
                 imageView.gameObject.SetActive(false);
                 continue;
             }
 
-            var sprite = exportedSprites[i];
+            var sprite = shownSprites[i];
 
             imageView.gameObject.SetActive(true);
             var rectTransform = imageView.GetComponent<RectTransform>();

@@ -16,7 +16,6 @@ public class SelectedAnnotationPopup : PrivariaPopup
     {
         songText.text = string.Format("<b>{0}</b>\n- {1}", song.Artist, song.DisplayName);
         var time = "";
-        var completedAt = annotation.UserExerciseProgress;
         annotationText.text = string.Format("{0}\n{1}", annotation.Inline.DisplayName, time);
         Show();
 

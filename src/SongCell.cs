@@ -136,13 +136,13 @@ public class SongCell : MonoBehaviour
         for (int i = 0; i < annotations.Length; i++)
         {
             var annotation = annotations[i];
-            var transform = annotation.GetComponent<RectTransform>();
+            var rectTransform = annotation.GetComponent<RectTransform>();
             // Each annotation is pinned to the top edge at the running offset and keeps its own
             // height.
-            transform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, newHeight, transform.rect.height);
+            rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, newHeight, rectTransform.rect.height);
             // Example: header 40, two annotations of height 30 give offsets 40 and 74, and 108 is
             // returned.
-            newHeight += transform.rect.height + annotationSpacing;
+            newHeight += rectTransform.rect.height + annotationSpacing;
         }
         return newHeight;
     }
