@@ -90,7 +90,7 @@ public class TutorialSongsListController : MonoBehaviour
 
     private TutorialSong[] FilteredList(Google.Protobuf.Collections.RepeatedField<Song> protoSongs)
     {
-        List<string> tutorialAnnotations = new List<string>();
+        List<string> tutorialAnnotationIds = new List<string>();
         List<TutorialSong> finalSongs = new List<TutorialSong>();
 
         // The result keeps server song order, then annotation order, not the order of
@@ -98,14 +98,14 @@ public class TutorialSongsListController : MonoBehaviour
         // ids yield no extra entries.
         foreach (APIClient.SongAnnotation songAnnotation in TutorialInfo.songAnnotations)
         {
-            tutorialAnnotations.Add(songAnnotation.annotationId);
+            tutorialAnnotationIds.Add(songAnnotation.annotationId);
         }
 
         foreach (Song song in protoSongs)
         {
             foreach(Annotation annotation in song.Annotations)
             {
-                if (tutorialAnnotations.Contains(annotation.Id)) 
+                if (tutorialAnnotationIds.Contains(annotation.Id)) 
                 {
                     finalSongs.Add(new TutorialSong(song, annotation));
                 }
