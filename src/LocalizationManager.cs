@@ -171,7 +171,7 @@ public sealed class LocalizationManager {
         }
     }
 
-    public void SetPressedLocalizationFromkey (string key) {
+    public void SetPreferredLocalizationFromKey (string key) {
         SetPreferredLocalization(PreferredLocalizationForKey(key));
     }
 
@@ -185,8 +185,7 @@ public sealed class LocalizationManager {
     }
 
     public string AndCharacterForCurrentLocalization () {
-        var localization = preferredLocalization;
-        if (localization == LocalizationManager.PreferredLocalization.Russian) {
+        if (preferredLocalization == LocalizationManager.PreferredLocalization.Russian) {
             // Russian joins with a word instead of an ampersand.
             return "и"; // "and"
         }
