@@ -42,10 +42,10 @@ public class LocalizedText : MonoBehaviour
 
 		// Handles world-space TextMeshPro when no UI TextMeshProUGUI is present; only one of the
 		// two is updated.
-		TextMeshPro dicTmp = GetComponent<TextMeshPro>();
-		if(dicTmp != null)
+		TextMeshPro worldTmp = GetComponent<TextMeshPro>();
+		if(worldTmp != null)
         {
-            dicTmp.text = LocalizedStringForKey(key, useCurrentTextAsFallback ? dicTmp.text : null);
+            worldTmp.text = LocalizedStringForKey(key, useCurrentTextAsFallback ? worldTmp.text : null);
             if (textChangedAction != null)
             {
                 textChangedAction.Invoke();
