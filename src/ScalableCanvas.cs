@@ -15,21 +15,21 @@ public class ScalableCanvas : MonoBehaviour
 
     private void Awake()
     {
-        float screenRatio = defaultValue;
+        float matchWidthOrHeight = defaultValue;
         //only runs once per run
         if (!hasRunOnce)
         {
             //adjust scale. Based on 0 is scaled on width and 1 is scaled on height
             if (Camera.main.aspect > aspectLimit)
             {
-                screenRatio = 1f;
+                matchWidthOrHeight = 1f;
             }
             else
             {
-                screenRatio = 0;
+                matchWidthOrHeight = 0;
             }
 
-            GetComponent<CanvasScaler>().matchWidthOrHeight = screenRatio;
+            GetComponent<CanvasScaler>().matchWidthOrHeight = matchWidthOrHeight;
             hasRunOnce = true;
             PrivariaLogger.Log("SET CANVAS SCALE");
         }
