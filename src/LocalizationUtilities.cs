@@ -23,14 +23,14 @@ public class LocalizationUtilities : MonoBehaviour
 
         // Matched case-insensitively as substrings of subdirectory paths, so any folder whose path
         // contains one of these is skipped with everything below it.
-        string[] filesToSkip =
+        string[] directoriesToSkip =
         {
             "privaria.",
             "localization",
         };
 
         // Files placed directly in the Scripts root are never tested against the skip list.
-        var codePaths = GetAllCodePathsInDirectory(projectPath, filesToSkip).ToArray();
+        var codePaths = GetAllCodePathsInDirectory(projectPath, directoriesToSkip).ToArray();
         var scenePaths = GetAllScenePathsInDirectory(scenePath).ToArray();
 
         var usedKeys = GetUsedKeysInCodePaths(codePaths);
